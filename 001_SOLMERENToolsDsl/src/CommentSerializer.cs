@@ -1,0 +1,9 @@
+namespace SOLMEREN.Tools.Dsl
+{
+    public class CommentSerializer : CommentSerializerBase
+    {
+        public CommentSerializer()
+        {
+        }
+    }
+}
