@@ -133,7 +133,7 @@ namespace SOLMEREN.Tools.Dsl
 		/// <summary>
 		/// DomainRole Class
 		/// </summary>
-		[global::Microsoft.VisualStudio.Modeling.DomainRoleAttribute(1, PropertyName = "comments", PropertyDisplayNameKey = "SOLMEREN.Tools.Dsl.CommentReferencesClass/Class.PropertyDisplayName", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany)]
+		[global::Microsoft.VisualStudio.Modeling.DomainRoleAttribute(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName = "comments", PropertyDisplayNameKey = "SOLMEREN.Tools.Dsl.CommentReferencesClass/Class.PropertyDisplayName", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany)]
 		[global::Microsoft.VisualStudio.Modeling.Design.DisplayNameResourceAttribute("SOLMEREN.Tools.Dsl.CommentReferencesClass/Class.DisplayName", typeof(global::SOLMEREN.Tools.Dsl.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]
 		[global::Microsoft.VisualStudio.Modeling.Design.DescriptionResourceAttribute("SOLMEREN.Tools.Dsl.CommentReferencesClass/Class.Description", typeof(global::SOLMEREN.Tools.Dsl.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]
 		[global::Microsoft.VisualStudio.Modeling.DomainObjectIdAttribute("acf7626b-7f94-474d-9dc3-955fda5eb590")]

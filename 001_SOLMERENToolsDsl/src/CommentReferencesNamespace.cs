@@ -133,7 +133,7 @@ namespace SOLMEREN.Tools.Dsl
 		/// <summary>
 		/// DomainRole Namespace
 		/// </summary>
-		[global::Microsoft.VisualStudio.Modeling.DomainRoleAttribute(1, PropertyName = "comments", PropertyDisplayNameKey = "SOLMEREN.Tools.Dsl.CommentReferencesNamespace/Namespace.PropertyDisplayName", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany)]
+		[global::Microsoft.VisualStudio.Modeling.DomainRoleAttribute(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName = "comments", PropertyDisplayNameKey = "SOLMEREN.Tools.Dsl.CommentReferencesNamespace/Namespace.PropertyDisplayName", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany)]
 		[global::Microsoft.VisualStudio.Modeling.Design.DisplayNameResourceAttribute("SOLMEREN.Tools.Dsl.CommentReferencesNamespace/Namespace.DisplayName", typeof(global::SOLMEREN.Tools.Dsl.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]
 		[global::Microsoft.VisualStudio.Modeling.Design.DescriptionResourceAttribute("SOLMEREN.Tools.Dsl.CommentReferencesNamespace/Namespace.Description", typeof(global::SOLMEREN.Tools.Dsl.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]
 		[global::Microsoft.VisualStudio.Modeling.DomainObjectIdAttribute("131fcf66-cb95-4b2d-afd2-d8b992b0ab83")]

@@ -22,7 +22,6 @@ namespace SOLMEREN.Tools.Dsl
     using Microsoft.VisualStudio.Modeling;
     using Microsoft.VisualStudio.Modeling.Design;
     using Microsoft.VisualStudio.Modeling.Diagrams;
-    using Microsoft.VisualStudio.TextTemplating;
     
     
     /// <summary>

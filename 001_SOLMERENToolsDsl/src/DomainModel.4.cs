@@ -18,27 +18,27 @@ namespace SOLMEREN.Tools.Dsl
 		/// <summary>
 		/// Public method
 		/// </summary>
-		[DescriptionResource("SOLMEREN.Tools.Dsl.ModifierType/Public.Description", typeof(global::SOLMEREN.Tools.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]
+		[DescriptionResource("SOLMEREN.Tools.Dsl.ModifierType/Public.Description", typeof(global::SOLMEREN.Tools.Dsl.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]
 		Public = 0,
 		/// <summary>
 		/// Private method
 		/// </summary>
-		[DescriptionResource("SOLMEREN.Tools.Dsl.ModifierType/Private.Description", typeof(global::SOLMEREN.Tools.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]
+		[DescriptionResource("SOLMEREN.Tools.Dsl.ModifierType/Private.Description", typeof(global::SOLMEREN.Tools.Dsl.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]
 		Private = 1,
 		/// <summary>
 		/// Internal method
 		/// </summary>
-		[DescriptionResource("SOLMEREN.Tools.Dsl.ModifierType/Internal.Description", typeof(global::SOLMEREN.Tools.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]
+		[DescriptionResource("SOLMEREN.Tools.Dsl.ModifierType/Internal.Description", typeof(global::SOLMEREN.Tools.Dsl.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]
 		Internal = 2,
 		/// <summary>
 		/// Protected method
 		/// </summary>
-		[DescriptionResource("SOLMEREN.Tools.Dsl.ModifierType/Protected.Description", typeof(global::SOLMEREN.Tools.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]
+		[DescriptionResource("SOLMEREN.Tools.Dsl.ModifierType/Protected.Description", typeof(global::SOLMEREN.Tools.Dsl.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]
 		Protected = 3,
 		/// <summary>
 		/// Protected Internal method
 		/// </summary>
-		[DescriptionResource("SOLMEREN.Tools.Dsl.ModifierType/ProtectedInternal.Description", typeof(global::SOLMEREN.Tools.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]
+		[DescriptionResource("SOLMEREN.Tools.Dsl.ModifierType/ProtectedInternal.Description", typeof(global::SOLMEREN.Tools.Dsl.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]
 		ProtectedInternal = 4
 	}
 	#endregion
@@ -54,17 +54,17 @@ namespace SOLMEREN.Tools.Dsl
 		/// <summary>
 		/// Public class/interface
 		/// </summary>
-		[DescriptionResource("SOLMEREN.Tools.Dsl.ModifierTypeDecl/Public.Description", typeof(global::SOLMEREN.Tools.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]
+		[DescriptionResource("SOLMEREN.Tools.Dsl.ModifierTypeDecl/Public.Description", typeof(global::SOLMEREN.Tools.Dsl.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]
 		Public = 0,
 		/// <summary>
 		/// Private class/interface
 		/// </summary>
-		[DescriptionResource("SOLMEREN.Tools.Dsl.ModifierTypeDecl/Private.Description", typeof(global::SOLMEREN.Tools.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]
+		[DescriptionResource("SOLMEREN.Tools.Dsl.ModifierTypeDecl/Private.Description", typeof(global::SOLMEREN.Tools.Dsl.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]
 		Private = 1,
 		/// <summary>
 		/// Internal class/interface
 		/// </summary>
-		[DescriptionResource("SOLMEREN.Tools.Dsl.ModifierTypeDecl/Internal.Description", typeof(global::SOLMEREN.Tools.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]
+		[DescriptionResource("SOLMEREN.Tools.Dsl.ModifierTypeDecl/Internal.Description", typeof(global::SOLMEREN.Tools.Dsl.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]
 		Internal = 2
 	}
 	#endregion

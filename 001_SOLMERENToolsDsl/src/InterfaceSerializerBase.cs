@@ -9,7 +9,6 @@ namespace SOLMEREN.Tools.Dsl {
 	using System.Collections.ObjectModel;
 	using Microsoft.VisualStudio.Modeling;
 	using Microsoft.VisualStudio.Modeling.Design;
-	using Microsoft.VisualStudio.Modeling.ExtensionEnablement;
 	using Microsoft.VisualStudio.Modeling.Diagrams;
 	using System.Globalization;
 	using System.Xml;

@@ -143,7 +143,7 @@ namespace SOLMEREN.Tools.Dsl
 		/// <summary>
 		/// DomainRole Comment
 		/// </summary>
-		[global::Microsoft.VisualStudio.Modeling.DomainRoleAttribute(1, PropertyName = "Model", PropertyDisplayNameKey = "SOLMEREN.Tools.Dsl.ModelHasComments/Comment.PropertyDisplayName", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.One, PropagatesDelete = true, PropagatesCopy = true)]
+		[global::Microsoft.VisualStudio.Modeling.DomainRoleAttribute(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName = "Model", PropertyDisplayNameKey = "SOLMEREN.Tools.Dsl.ModelHasComments/Comment.PropertyDisplayName", Multiplicity = global::Microsoft.VisualStudio.Modeling.Multiplicity.One, PropagatesDelete = true, PropagatesCopy = true)]
 		[global::Microsoft.VisualStudio.Modeling.Design.DisplayNameResourceAttribute("SOLMEREN.Tools.Dsl.ModelHasComments/Comment.DisplayName", typeof(global::SOLMEREN.Tools.Dsl.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]
 		[global::Microsoft.VisualStudio.Modeling.Design.DescriptionResourceAttribute("SOLMEREN.Tools.Dsl.ModelHasComments/Comment.Description", typeof(global::SOLMEREN.Tools.Dsl.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]
 		[global::Microsoft.VisualStudio.Modeling.DomainObjectIdAttribute("5878f187-df11-4223-82f8-4c6947e079e7")]

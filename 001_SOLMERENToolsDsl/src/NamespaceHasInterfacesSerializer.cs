@@ -11,7 +11,6 @@ namespace SOLMEREN.Tools.Dsl
 	using System.Xml.Schema;
 	using global::Microsoft.VisualStudio.Modeling;
 	using global::Microsoft.VisualStudio.Modeling.Design;
-	using global::Microsoft.VisualStudio.TextTemplating;
 
 	#region NamespaceHasInterfaces XML Serializer
 	/// <summary>

@@ -3,7 +3,6 @@ namespace SOLMEREN.Tools.Dsl
 	using System;
 	using Microsoft.VisualStudio.Modeling;
 	using Microsoft.VisualStudio.Modeling.Diagrams;
-	using Microsoft.VisualStudio.Modeling.Diagrams.ExtensionEnablement;
 	#region SOLMERENToolsCopyClosureBase class
 	/// <summary>
 	/// Use this class as the base class rather than SOLMERENToolsCopyClosure, if you

@@ -6,7 +6,6 @@
  */
 using System.Collections.Generic;
 using System.Text;
-using Microsoft.VisualStudio.TextTemplating;
 using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Modeling.Design;
 using Microsoft.VisualStudio.Modeling.Diagrams;

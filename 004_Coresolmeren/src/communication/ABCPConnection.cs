@@ -178,7 +178,7 @@ namespace Core.solmeren.communication
 
                     writeString(request.toString() + "\n", false);
                     
-                    reply = new ABCPReply(reader.BaseStream);
+                    reply = readReply();
 
                     cache.store(request, reply);
                 }
@@ -206,7 +206,7 @@ namespace Core.solmeren.communication
                     initComm();
                     writeString(request.toString() + "\nContent-Length:" + data.Length + "\nContent-Type:" + content_type + "\n", true);
                     writeBytes(data);
-                    reply = new ABCPReply(reader.BaseStream);
+                    reply = readReply();
                 }
                 catch (Exception)
                 {
@@ -218,13 +218,15 @@ namespace Core.solmeren.communication
 
 		public ABCPReply sendRequest(ABCPRequest request, string data)
 		{
+          lock (this)
+          {
             cache.store(request, data);
             ABCPReply reply;
             try
             {
                 initComm();
                 writeString(request.toString() + "\nContent-Length:" + data.ToCharArray().Length + "\n\n" + data, false);
-                reply = new ABCPReply(reader.BaseStream);
+                reply = readReply();
                 cache.store(request, reply);
             }
             catch (Exception)
@@ -232,7 +234,23 @@ namespace Core.solmeren.communication
                 reply = cache.retrieve(request);
             }
 			return reply;
+          }
 		}
+
+        // A connection that ends inside a reply is gone: drop it, so that the ServerConnector connects again.
+        private ABCPReply readReply()
+        {
+            try
+            {
+                return new ABCPReply(reader.BaseStream);
+            }
+            catch (IOException)
+            {
+                reader = null;
+                writer = null;
+                throw;
+            }
+        }
 
 		private void initComm()
 		{

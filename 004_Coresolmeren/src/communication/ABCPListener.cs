@@ -36,6 +36,7 @@ namespace Core.solmeren.communication
 		private System.Collections.ArrayList list = new System.Collections.ArrayList();
 		public ABCPListener(int port)
 		{
+			this.port = port;
 			StartServer();
 		}
 		public void Kill(){

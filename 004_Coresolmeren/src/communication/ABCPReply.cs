@@ -144,15 +144,14 @@ namespace Core.solmeren.communication
         private String readStringLine(Stream s)
         {
 
-            BufferedStream bs = new BufferedStream(s);
-
             String line = "";
 
-            char c = ' ';
-            while (c != '\n' && bs.Length > 0)
+            int c = ' ';
+            while (c != '\n')
             {
-                c = (char)bs.ReadByte();
-                line = line + c;
+                if ((c = s.ReadByte()) == -1)
+                    throw new IOException("Stream closed before the end of the line.");
+                line = line + (char)c;
             }
             
             return line.Trim();
@@ -187,10 +186,9 @@ namespace Core.solmeren.communication
             MemoryStream download = new MemoryStream();
             int c = 0;
             int count = 0;
-            BufferedStream bs = new BufferedStream(s);
-            while (count < bufferSize && bs.Length > 0)
+            while (count < bufferSize)
             {
-                c = bs.ReadByte();
+                c = s.ReadByte();
                 if (c == -1)
                 {
                     break;

@@ -40,7 +40,10 @@ namespace Core.solmeren.communication
             SUBSCRIBE,
             UNSUBSCRIBE,
             PUBLISH,
-            NOTIFY
+            NOTIFY,
+            GET_EVENT_RECEIVER,
+            POST_EVENT_RECEIVER,
+            DELETE_EVENT_RECEIVER
         };
 
         public ABCPRequest(REQUEST_TYPE type, String payload, params String[] args)
@@ -162,6 +165,18 @@ namespace Core.solmeren.communication
                     break;
                 case REQUEST_TYPE.NOTIFY:
                     this.command = notify + "/activity?id=" + args[0] + "&arg=" + args[1];
+                    this.activity_id = args[0];
+                    break;
+                case REQUEST_TYPE.GET_EVENT_RECEIVER:
+                    this.command = get + "/event_receiver?activity=" + args[0] + "&type=" + args[1];
+                    this.activity_id = args[0];
+                    break;
+                case REQUEST_TYPE.POST_EVENT_RECEIVER:
+                    this.command = post + "/event_receiver?activity=" + args[0] + "&type=" + args[1];
+                    this.activity_id = args[0];
+                    break;
+                case REQUEST_TYPE.DELETE_EVENT_RECEIVER:
+                    this.command = delete + "/event_receiver?activity=" + args[0] + "&type=" + args[1];
                     this.activity_id = args[0];
                     break;
             }

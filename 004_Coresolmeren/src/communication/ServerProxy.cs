@@ -128,7 +128,7 @@ namespace Core.solmeren.communication
         public ActivityProxy GetActivityProxy(string activity_id)
         {
             ABCPRequest req = new ABCPRequest(
-                ABCPRequest.REQUEST_TYPE.GET_ACTIVITY_PROXY,
+                ABCPRequest.REQUEST_TYPE.GET_PROXY_ACTIVITY,
                 String.Empty,
                 new string[] { activity_id });
             
@@ -142,7 +142,7 @@ namespace Core.solmeren.communication
         {
             List<ActivityState> acts = new List<ActivityState>();
             ABCPRequest req = new ABCPRequest(
-                ABCPRequest.REQUEST_TYPE.GET_ACTIVITIES_OF_USER_LOCATION,
+                ABCPRequest.REQUEST_TYPE.GET_PROXY_LIST,
                 String.Empty,
                 new string[] { user.Id, location.Id });
             
@@ -164,7 +164,7 @@ namespace Core.solmeren.communication
 
         public User GetUser( string user_id ) {
             ABCPRequest req = new ABCPRequest(
-                ABCPRequest.REQUEST_TYPE.GET_USER_INFO,
+                ABCPRequest.REQUEST_TYPE.GET_USER,
                 String.Empty,
                 new string[] { user_id } );
 
@@ -192,7 +192,7 @@ namespace Core.solmeren.communication
         public void UpdateUser(User user)
         {
             ABCPRequest req = new ABCPRequest(
-                ABCPRequest.REQUEST_TYPE.GET_USER_INFO,
+                ABCPRequest.REQUEST_TYPE.GET_USER,
                 String.Empty,
                 new string[] { user.Id });
 
@@ -207,7 +207,7 @@ namespace Core.solmeren.communication
         public ActivityState GetLastActivity(User user)
         {
             ABCPRequest req = new ABCPRequest(
-                ABCPRequest.REQUEST_TYPE.GET_LAST_ACTIVITY_OF_USER, 
+                ABCPRequest.REQUEST_TYPE.GET_LAST_ACTIVITY, 
                 String.Empty,
                 new string[]{user.Id});
             
@@ -256,9 +256,9 @@ namespace Core.solmeren.communication
         public void PostBookmark(ActivityState state, string service_id, string bookmark_id)
         {
             ABCPRequest req = new ABCPRequest(
-                ABCPRequest.REQUEST_TYPE.POST_SERVICE,
+                ABCPRequest.REQUEST_TYPE.POST_BOOKMARK,
                 String.Empty,
-                new string[] { service_id,  bookmark_id});
+                new string[] { state.getActivityId(), service_id,  bookmark_id});
 
             _connection.sendRequest(req, state.XML);
         }
@@ -266,7 +266,7 @@ namespace Core.solmeren.communication
         public void DeleteActivity(string activity_id)
         {
             ABCPRequest req = new ABCPRequest(
-                ABCPRequest.REQUEST_TYPE.DELETE_ACTIVITY,
+                ABCPRequest.REQUEST_TYPE.DEL_ACTIVITY,
                 String.Empty,
                 new string[] { activity_id });
 
@@ -276,7 +276,7 @@ namespace Core.solmeren.communication
         public void DeleteParticipant(string activity_id, string user_id)
         {
             ABCPRequest req = new ABCPRequest(
-                ABCPRequest.REQUEST_TYPE.DELETE_PARTICIPANT,
+                ABCPRequest.REQUEST_TYPE.DEL_PARTICIPANT,
                 String.Empty,
                 new string[] { activity_id, user_id });
 
@@ -286,7 +286,7 @@ namespace Core.solmeren.communication
         public void DeleteService(string activity_id, string service_id)
         {
             ABCPRequest req = new ABCPRequest(
-                ABCPRequest.REQUEST_TYPE.DELETE_SERVICE,
+                ABCPRequest.REQUEST_TYPE.DEL_SERVICE,
                 String.Empty,
                 new string[] { activity_id, service_id });
 
@@ -296,7 +296,7 @@ namespace Core.solmeren.communication
         public void DeleteResource(string activity_id, string resource_id)
         {
             ABCPRequest req = new ABCPRequest(
-                ABCPRequest.REQUEST_TYPE.DELETE_RESOURCE,
+                ABCPRequest.REQUEST_TYPE.DEL_RESOURCE,
                 String.Empty,
                 new string[] { activity_id, resource_id });
 
@@ -438,7 +438,7 @@ namespace Core.solmeren.communication
         public void UnSubscribe(string host_name, string port, string activity_id)
         {
             ABCPRequest req = new ABCPRequest(
-                ABCPRequest.REQUEST_TYPE.SUBSCRIBE,
+                ABCPRequest.REQUEST_TYPE.UNSUBSCRIBE,
                 String.Empty,
                 new string[] { host_name, port, activity_id });
 
@@ -472,7 +472,7 @@ namespace Core.solmeren.communication
         {
             _connection.sendRequest(
                 new ABCPRequest(
-                    ABCPRequest.REQUEST_TYPE.DELETE_SERVICE,
+                    ABCPRequest.REQUEST_TYPE.DEL_SERVICE,
                     String.Empty,
                     new string[] { activity_id , s.getId()}),
                 ActivityState.wrapInXML(s.XML, activity_id));

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 
@@ -36,10 +37,10 @@ namespace Core.solmeren.communication{
 				byte[] buffer = new byte[1024]; 
 
 				try{
-					socket.Receive(buffer);
+					int length = socket.Receive(buffer);
 				
 					if (this.MulticastReceived != null){
-						this.MulticastReceived(this, buffer);
+						this.MulticastReceived(this, buffer.Take(length).ToArray());
 					}                
 				}
 				catch(System.ObjectDisposedException){

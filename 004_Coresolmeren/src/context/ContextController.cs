@@ -15,7 +15,7 @@ namespace Core.solmeren.context
 		
 		public ContextController()
 		{
-            _provider = new JCAFProxy(Properties.Default.SCAP_Host, Properties.Default.SCAP_Port, "ContextController");
+            _provider = new JCAFProxy(Properties.Settings.Default.SCAP_Host, Properties.Settings.Default.SCAP_Port, "ContextController");
             _provider.ContextChanged += new ContextService.ContextEventHandler(provider_ContextChanged);
         }
 
@@ -79,7 +79,9 @@ namespace Core.solmeren.context
 
         private void provider_ContextChanged(string event_name, string event_value)
         {
-            throw new Exception("The method or operation is not implemented.");
+            ContextEventHandler handler = event_name == "calendar" ? calendarEventHandler : event_name == "location" ? locationEventHandler : null;
+            if (handler != null)
+                handler(new ContextEvent(event_name), ContextEntity.Parse(event_value));
         }
     }
 }

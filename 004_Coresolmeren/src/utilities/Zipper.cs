@@ -30,14 +30,14 @@ namespace Core.solmeren.utilities
 		/// <param name="path"></param>
 		public void zip(string path)
 		{
-			string [] splittetPath = path.Split('\\');
+			string [] splittetPath = path.Split(System.IO.Path.DirectorySeparatorChar);
 
 			string zipFileName = splittetPath[splittetPath.Length-1] + ".zip";
 			FileOutputStream fos = new FileOutputStream(zipFileName);
 			ZipOutputStream lzipper = new ZipOutputStream(fos);
 
 			ArrayList fileList = new ArrayList();
-			int index = path.LastIndexOf("\\");
+			int index = path.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 			if(Directory.Exists(path))
 				fileList = this.getAllFileNamesRecursively(path);
 			else 
@@ -111,8 +111,8 @@ namespace Core.solmeren.utilities
 		/// <returns>The full path of the entry inside the destination directory</returns>
 		private string resolveEntryPath(string destinationDir, string entryName)
 		{
-			string basePath = System.IO.Path.GetFullPath(destinationDir + "\\");
-			string fullPath = System.IO.Path.GetFullPath(destinationDir + "\\" + entryName);
+			string basePath = System.IO.Path.GetFullPath(destinationDir + System.IO.Path.DirectorySeparatorChar);
+			string fullPath = System.IO.Path.GetFullPath(destinationDir + System.IO.Path.DirectorySeparatorChar + entryName);
 			if(!fullPath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase))
 				throw new System.IO.IOException("Zip entry is outside the destination directory: " + entryName);
 			return fullPath;
@@ -148,12 +148,12 @@ namespace Core.solmeren.utilities
 			  {
 				    System.Console.WriteLine("Found file: "
 					    + root + path + "\\" + f.Name + "");
-			            files.Add(root + path + "\\" +  f.Name.ToString());
+			            files.Add(root + path + System.IO.Path.DirectorySeparatorChar +  f.Name.ToString());
 			  }
 
 			  foreach (DirectoryInfo d in dir.GetDirectories())
 			  {
-				    crawlPath(root, path +  "\\" + d.Name);
+				    crawlPath(root, path +  System.IO.Path.DirectorySeparatorChar + d.Name);
 			  }
 		}
 

@@ -75,13 +75,13 @@ namespace Core.solmeren.communication.context
     private string readStringLine(Stream s)
     {
       string result = "";
-      char c = ' ';
+      int c = ' ';
 
-      BufferedStream bs = new BufferedStream(s);
-      while (c != '\n' && bs.Length > 0)
+      while (c != '\n')
       {
-        c = (char)bs.ReadByte();
-        result += c;
+        if ((c = s.ReadByte()) == -1)
+          throw new IOException("Stream closed before the end of the line.");
+        result += (char)c;
       }
       return result.Trim();
     }
@@ -115,10 +115,9 @@ namespace Core.solmeren.communication.context
       int c = 0;
 
       int mark = 0;
-      BufferedStream bs = new BufferedStream(s);
       for (; mark < size; mark++)
       {
-        c = bs.ReadByte();
+        c = s.ReadByte();
         if (c == -1)
           break;
         s2.WriteByte((byte)c);

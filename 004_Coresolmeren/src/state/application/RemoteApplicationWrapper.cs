@@ -126,7 +126,7 @@ namespace Core.solmeren.state.application
 			p.StartInfo.UseShellExecute = false;
 			p.StartInfo.ErrorDialog = true;
 
-			p.StartInfo.WorkingDirectory = app.Substring(0, app.LastIndexOf('\\'));
+			p.StartInfo.WorkingDirectory = System.IO.Path.GetDirectoryName(app);
             
 			try
 			{
@@ -141,7 +141,7 @@ namespace Core.solmeren.state.application
 				log.Error("With arguments    : " + args);
 			}
 
-            while (p.MainWindowHandle.Equals(IntPtr.Zero))
+            while (p.MainWindowHandle.Equals(IntPtr.Zero) && Environment.OSVersion.Platform == PlatformID.Win32NT)
             {
                 p.Refresh();
             }

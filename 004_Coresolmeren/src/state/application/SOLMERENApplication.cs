@@ -179,7 +179,7 @@ namespace Core.solmeren.state.application {
 			stateful_components = new Hashtable();
 
 			Type thistype = this.GetType();
-			FieldInfo[] fields = thistype.GetFields();
+			FieldInfo[] fields = thistype.GetFields( BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance );
 			object[] attrs;
 			foreach( FieldInfo finfo in fields ) {
 				attrs = finfo.GetCustomAttributes( typeof( StatefulComponent ), true );
@@ -223,7 +223,7 @@ namespace Core.solmeren.state.application {
 			// make sure that the config file exists...
 			this.writeRemotingConfigFile( false );
 			// configure the application
-			RemotingConfiguration.Configure( "remoting_client.config" );
+			RemotingConfiguration.Configure( Path.Combine( Application.StartupPath, "remoting_client.config" ) );
 			while( true ) {
 				Thread.Sleep( 2000 );
 				log.Info( "Trying to register with SOLMEREN framework" );
@@ -271,7 +271,7 @@ namespace Core.solmeren.state.application {
 		/// Otherwise only written if it does not exist</param>
 
 		private void writeRemotingConfigFile( bool overwrite ) {
-			String remoting_config = Application.StartupPath + "\\remoting_client.config";
+			String remoting_config = Path.Combine( Application.StartupPath, "remoting_client.config" );
 			// the application does not know what port the registry is running on
 			// use a standard for now.
 			if( !File.Exists( remoting_config ) || overwrite ) {
@@ -285,7 +285,7 @@ namespace Core.solmeren.state.application {
 				    "<wellknown type=\"Core.solmeren.state.application.remoting.RemotingRegistry, Core\" url=\"tcp://localhost:888/RemotingRegistry.rem\" />" +
 				    "</client>" +
 				    "<channels>" +
-				    "<channel ref=\"tcp\" port=\"0\" rejectRemoteRequests=\"true\" />" +
+				    "<channel ref=\"tcp\" port=\"0\" rejectRemoteRequests=\"true\">" +
 				    "<clientProviders>" +
 				    "<formatter ref=\"binary\" />" +
 				    "</clientProviders>" +
@@ -293,7 +293,7 @@ namespace Core.solmeren.state.application {
 				    "<formatter ref=\"binary\" typeFilterLevel=\"Full\" />" +
 				    "</serverProviders>" +
 
-				    "</channels></application></system.runtime.remoting></configuration>";
+				    "</channel></channels></application></system.runtime.remoting></configuration>";
 				sw.Write( config );
 				sw.Close();
 			}
@@ -306,7 +306,7 @@ namespace Core.solmeren.state.application {
 		/// <param name="finfo"></param>
 		/// <returns></returns>
 		protected String getDefaultState( FieldInfo finfo ) {
-			if( finfo.FieldType.IsPrimitive ) {
+			if( finfo.FieldType.IsPrimitive || finfo.FieldType == typeof( String ) ) {
 				return finfo.GetValue( this ).ToString();
 			} else if( finfo.FieldType == typeof( TextBox ) ) {
 				return ( (TextBox)finfo.GetValue( this ) ).Text;

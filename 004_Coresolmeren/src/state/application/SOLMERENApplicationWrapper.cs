@@ -75,6 +75,7 @@ namespace Core.solmeren.state.application
             {
                 this.initServiceState(ra.getWindowHandle().ToString(), "abcwrapper");
             }
+            ra.setServiceID(this.getServiceState().getId());
             if (!this.getServiceState().IsProxy)
             {
                 this.getServiceState().getComponentState("command").Data = ra.getCommand();
@@ -115,8 +116,8 @@ namespace Core.solmeren.state.application
         {                     
             this.ApplicationStarted = false;
                 Process p = new Process();
-                p.StartInfo.FileName = this.command_to_start;
-                p.StartInfo.WorkingDirectory = this.command_to_start.Substring(0, this.command_to_start.LastIndexOf("\\"));
+                p.StartInfo.FileName = this.OverriddenApplicationURL ?? this.command_to_start;
+                p.StartInfo.WorkingDirectory = System.IO.Path.GetDirectoryName(p.StartInfo.FileName);
                 try
                 {
                     p.Start();                    
@@ -126,7 +127,7 @@ namespace Core.solmeren.state.application
                     log.Error(e.Message);
                 }
 
-                while (p.MainWindowHandle.Equals(IntPtr.Zero))
+                while (p.MainWindowHandle.Equals(IntPtr.Zero) && Environment.OSVersion.Platform == PlatformID.Win32NT)
                 {
                     p.WaitForInputIdle();
                     p.Refresh();

@@ -43,6 +43,7 @@ namespace Core.solmeren.state.application
         {
             this.initServiceState(wndhandle.ToString(), UnknownTypeApplication.servicetype);
             this.setComponentState("command", new ComponentState("command", this.getProcess().MainModule.FileName));            
+            this.setComponentState("classname", new ComponentState("classname", WindowsItem.ResolveClassname(new IntPtr(wndhandle))));
             log.Info("Setting command to: " + this.getProcess().MainModule.FileName);
             this.RefreshStateFromApplication();
         }
@@ -64,7 +65,7 @@ namespace Core.solmeren.state.application
 
             if (!System.IO.File.Exists(proxycommand))
             {
-                proxycommand = proxycommand.Substring(proxycommand.LastIndexOf('/'));
+                proxycommand = proxycommand.Substring(proxycommand.LastIndexOf('/') + 1);
             }
 
             this.p = new Process();
@@ -185,7 +186,7 @@ namespace Core.solmeren.state.application
         {
             switch (type)
             {
-                case ApplicationEvent.TYPE.WINDOWCREATED:
+                case ApplicationEvent.TYPE.STARTED:
                     {
                         Console.WriteLine("+++++++ Unknown received hwnd {0}", window);
                         this.hWnd = ((IntPtr)window).ToInt32();

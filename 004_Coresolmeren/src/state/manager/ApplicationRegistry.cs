@@ -78,6 +78,7 @@ public class ApplicationRegistry : IRemoteApplicationRegistry {
 
         this.registeredClients = new Hashtable();
         this.StartHttpListener();
+        RemotingRegistry.Serve();
     }
 
     public ActivityController ActivityController {

@@ -7,8 +7,13 @@ namespace Core.solmeren.state.application.remoting
 	/// <summary>
 	/// Provides communication and remote control of an SOLMERENApplication.
 	/// </summary>
-	public class RemotingApplication : MarshalByRefObject
+	public class RemotingApplication : MarshalByRefObject, IRemoteApplication
 	{
+		public int LocalWindowHandle { get { return whandle; } }
+		public string LocalExecutable { get { return getCommand(); } }
+		public System.Collections.Generic.List<string> StateIds { get { return new System.Collections.Generic.List<string>(getAllStateIds()); } }
+		public string getUrl() { return null; }
+
 		private SOLMERENApplication abca;
 		private Int32 whandle;
 		private string serviceID;

@@ -1,0 +1,280 @@
+/*
+ * The client's controller. Its constructor wires what nothing else creates: the ABCP connection to
+ * the activity server named by the settings ServerHostname and ServerPort, handed to the
+ * ServerProxy singleton; the ServerEventManager, whose listener receives the server's events on the
+ * settings' ListenerPort; and the CollaborationController. Logon registers this host with the
+ * server and logs the user on. ResumeFromPath resumes the activity of an .aml file or of an
+ * abcp:<id> link: it brings the activity to the server, resumes it there, subscribes this client to
+ * its events, starts its applications through a StateManager and raises ActivityEvent. Events that
+ * the server sends become ActivityEvents; participant events also go to the
+ * CollaborationController.
+ */
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+
+using Core.solmeren.activity.collaboration;
+using Core.solmeren.communication;
+using Core.solmeren.state;
+using Core.solmeren.state.manager;
+using Core.solmeren.state.serverEvents;
+
+using log4net;
+
+namespace Core.solmeren.activity.controller
+{
+	public class ActivityController
+	{
+		private static readonly ILog log = LogManager.GetLogger(typeof(ActivityController));
+		private static ActivityController instance;
+
+		/// <summary>
+		/// The folder of the client's own files, such as the local cache.
+		/// </summary>
+		public static string BaseDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SOLMEREN");
+
+		public delegate void GenericEventHandler(object sender, string message);
+		public static event GenericEventHandler GenericEvent;
+		public delegate void ConnectionEventHandler(object sender, ConnectionEventArgs cea);
+		public static event ConnectionEventHandler ConnectionEvent;
+		public delegate void ActivityEventHandler(object sender, ActivityEventArgs aea);
+		public event ActivityEventHandler ActivityEvent;
+		public delegate void FileIncludedEventHandler(object sender, FileInfo file, string activity_id);
+		public event FileIncludedEventHandler FileIncludedEvent;
+
+		private ABCPConnection connection;
+		private ServerEventManager server_event_manager;
+		private CollaborationController collaboration_controller;
+		private Dictionary<string, StateManager> state_managers = new Dictionary<string, StateManager>();
+		private User active_user;
+		private string host_name = Environment.MachineName;
+		private string ip_address;
+		private string unique_id = Guid.NewGuid().ToString();
+
+		public ActivityController()
+		{
+			instance = this;
+			Properties.Settings settings = Properties.Settings.Default;
+			ip_address = settings.Localhost;
+			if (ip_address == null || ip_address == "" || ip_address == "default")
+				ip_address = LocalIPAddress();
+
+			connection = new ABCPConnection(settings.ServerHostname, settings.ServerPort);
+			ServerProxy.DefaultServer.Initialize(connection);
+
+			server_event_manager = new ServerEventManager(this);
+			ServerEventHandler.ServerOriginatedEvent += new ServerEventHandler.ServerEventHandlerMethod(OnServerEvent);
+
+			collaboration_controller = new CollaborationController(this);
+		}
+
+		public static ActivityController getInstance()
+		{
+			return instance;
+		}
+
+		public static void publishGenericEvent(string message)
+		{
+			log.Info(message);
+			GenericEventHandler handler = GenericEvent;
+			if (handler != null)
+				handler(null, message);
+		}
+
+		public static void publishConnectionEvent(object sender, ConnectionEventArgs cea)
+		{
+			ConnectionEventHandler handler = ConnectionEvent;
+			if (handler != null)
+				handler(sender, cea);
+		}
+
+		public void publishActivityEvent(object sender, ActivityEventArgs aea)
+		{
+			ActivityEventHandler handler = ActivityEvent;
+			if (handler != null)
+				handler(sender, aea);
+		}
+
+		public CollaborationController CollaborationController
+		{
+			get { return collaboration_controller; }
+		}
+
+		public ABCPConnection ServerConnection
+		{
+			get { return connection; }
+		}
+
+		public ServerEventManager ServerEventManager
+		{
+			get { return server_event_manager; }
+		}
+
+		/// <summary>
+		/// The address by which the server and the other clients reach this client.
+		/// </summary>
+		public string IPAddress
+		{
+			get { return ip_address; }
+		}
+
+		public string UniqueId
+		{
+			get { return unique_id; }
+		}
+
+		/// <summary>
+		/// The port that the listener for server events is asked to bind (the settings'
+		/// ListenerPort); the listener's Port is the one that it bound.
+		/// </summary>
+		public int ListenerPort
+		{
+			get { return Properties.Settings.Default.ListenerPort; }
+		}
+
+		public User ActiveUser
+		{
+			get { return active_user; }
+		}
+
+		/// <summary>
+		/// Registers this host with the server and logs the user on at it.
+		/// </summary>
+		public void Logon(User user, string host_name)
+		{
+			this.active_user = user;
+			this.host_name = host_name;
+			Size display = System.Windows.Forms.SystemInformation.PrimaryMonitorSize;
+			ServerProxy.OS os = Environment.OSVersion.Platform == PlatformID.Unix ? ServerProxy.OS.LINUX : (Environment.OSVersion.Platform == PlatformID.MacOSX ? ServerProxy.OS.MAC : ServerProxy.OS.WIN);
+			ServerProxy.DefaultServer.Register(host_name, ServerProxy.PLATFORM.desktop, os, ServerProxy.NET.wired, display);
+			ServerProxy.DefaultServer.Login(user.Id, host_name, user.Location);
+			publishGenericEvent("Logged on as " + user.Id + " at " + host_name);
+		}
+
+		/// <summary>
+		/// Resumes the activity of an .aml file, or of a link abcp:id (also abcp://id/).
+		/// </summary>
+		public void ResumeFromPath(string path)
+		{
+			ActivityState state;
+			if (path.StartsWith("abcp:", StringComparison.OrdinalIgnoreCase))
+			{
+				string id = path.Substring(5).Trim('/');
+				state = ServerProxy.DefaultServer.GetActivity(id);
+				if (state == null)
+					throw new AMLException("No activity " + id + " on the server.");
+			}
+			else
+			{
+				FileInfo file = new FileInfo(path);
+				state = new ActivityState(File.ReadAllText(file.FullName));
+				state = ServerProxy.DefaultServer.ForcePostActivity(state);
+				state.LocalFile = file;
+			}
+			Resume(state);
+		}
+
+		private void Resume(ActivityState state)
+		{
+			string id = state.getActivityId();
+			string user_id = active_user == null ? "" : active_user.Id;
+			ServerProxy.DefaultServer.Resume(id, user_id, host_name);
+			ServerProxy.DefaultServer.Subscribe(ip_address, server_event_manager.Listener.Port.ToString(), id, ServerProxy.SCOPE.activity);
+
+			StateManager sm = new StateManager(state);
+			lock (state_managers)
+			{
+				StateManager old;
+				if (state_managers.TryGetValue(id, out old))
+					server_event_manager.unregisterStateManager(old);
+				state_managers[id] = sm;
+			}
+			server_event_manager.registerStateManager(sm);
+			sm.resume();
+
+			publishGenericEvent("Resumed activity " + id);
+			publishActivityEvent(this, new ActivityEventArgs(ServerEvent.ABCP_EVENT_TYPES.ACTIVITY_RESUMED, id));
+		}
+
+		public void FireFileIncludedEvent(FileInfo file, string activity_id)
+		{
+			FileIncludedEventHandler handler = FileIncludedEvent;
+			if (handler != null)
+				handler(this, file, activity_id);
+		}
+
+		/// <summary>
+		/// The users logged on at this client; the active user comes first.
+		/// </summary>
+		public User[] getCurrentUsers()
+		{
+			return active_user == null ? new User[0] : new User[] { active_user };
+		}
+
+		public StateManager[] getCurrentStateManagers()
+		{
+			lock (state_managers)
+			{
+				StateManager[] sms = new StateManager[state_managers.Count];
+				state_managers.Values.CopyTo(sms, 0);
+				return sms;
+			}
+		}
+
+		/// <summary>
+		/// Where the activity's desktop lies: a resumed activity's windows are in place, those of
+		/// any other activity are moved away by 20000 pixels (WindowProxy.Away).
+		/// </summary>
+		public Point getVirtualOffset(string activity_id)
+		{
+			lock (state_managers)
+			{
+				return activity_id != null && state_managers.ContainsKey(activity_id) ? Point.Empty : new Point(20000, 20000);
+			}
+		}
+
+		/// <summary>
+		/// Whether the window belongs to an application of a resumed activity.
+		/// </summary>
+		public bool isPartOfActivity(int hWnd)
+		{
+			foreach (StateManager sm in getCurrentStateManagers())
+				foreach (Core.solmeren.state.application.LocalApplication app in sm.Applications)
+					if (app.getWindowHandle() == hWnd)
+						return true;
+			return false;
+		}
+
+		private void OnServerEvent(object sender, ServerEvent se)
+		{
+			if (se.ReceiverUID != null && se.ReceiverUID != unique_id)
+				return;
+			switch (se.type)
+			{
+				case ServerEvent.ABCP_EVENT_TYPES.PARTICIPANT_ADDED:
+				case ServerEvent.ABCP_EVENT_TYPES.PARTICIPANT_CHANGED:
+				case ServerEvent.ABCP_EVENT_TYPES.PARTICIPANT_REMOVED:
+					collaboration_controller.handleServerEvent(se);
+					break;
+			}
+			publishActivityEvent(this, new ActivityEventArgs(se));
+		}
+
+		private static string LocalIPAddress()
+		{
+			try
+			{
+				foreach (IPAddress address in Dns.GetHostAddresses(Dns.GetHostName()))
+					if (address.AddressFamily == AddressFamily.InterNetwork && !System.Net.IPAddress.IsLoopback(address))
+						return address.ToString();
+			}
+			catch (SocketException)
+			{
+			}
+			return "127.0.0.1";
+		}
+	}
+}
