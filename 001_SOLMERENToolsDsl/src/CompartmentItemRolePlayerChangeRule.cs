@@ -64,6 +64,7 @@ namespace SOLMEREN.Tools.Dsl
 					System.Collections.ICollection wrappers;
 					wrappers = CompartmentItemAddRule.GetClassForClassShapeAttributesCompartmentFromLastLink(((global::SOLMEREN.Tools.Dsl.ClassHasAttributes)e.ElementLink));
 					CompartmentItemAddRule.UpdateCompartments(wrappers, typeof(Dsl.ClassShape), "AttributesCompartment", repaintOnly);
+					CompartmentItemAddRule.UpdateCompartments(new ModelElement[] { e.OldRolePlayer }, typeof(Dsl.ClassShape), "AttributesCompartment", repaintOnly);
 				}
 				else
 				{
@@ -82,6 +83,7 @@ namespace SOLMEREN.Tools.Dsl
 					System.Collections.ICollection wrappers;
 					wrappers = CompartmentItemAddRule.GetClassForClassShapeOperationsCompartmentFromLastLink(((global::SOLMEREN.Tools.Dsl.ClassHasOperations)e.ElementLink));
 					CompartmentItemAddRule.UpdateCompartments(wrappers, typeof(Dsl.ClassShape), "OperationsCompartment", repaintOnly);
+					CompartmentItemAddRule.UpdateCompartments(new ModelElement[] { e.OldRolePlayer }, typeof(Dsl.ClassShape), "OperationsCompartment", repaintOnly);
 				}
 				else
 				{
@@ -100,6 +102,7 @@ namespace SOLMEREN.Tools.Dsl
 					System.Collections.ICollection wrappers;
 					wrappers = CompartmentItemAddRule.GetInterfaceForInterfaceShapeOperationsCompartmentFromLastLink(((global::SOLMEREN.Tools.Dsl.InterfaceHasOperation)e.ElementLink));
 					CompartmentItemAddRule.UpdateCompartments(wrappers, typeof(Dsl.InterfaceShape), "OperationsCompartment", repaintOnly);
+					CompartmentItemAddRule.UpdateCompartments(new ModelElement[] { e.OldRolePlayer }, typeof(Dsl.InterfaceShape), "OperationsCompartment", repaintOnly);
 				}
 				else
 				{

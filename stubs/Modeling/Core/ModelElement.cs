@@ -87,9 +87,6 @@ namespace Microsoft.VisualStudio.Modeling
 		{
 		}
 
-		internal bool CallCanMerge(ProtoElementBase rootElement, ElementGroupPrototype prototype) { return this.CanMerge(rootElement, prototype); }
-		internal void CallMergeRelate(ModelElement sourceElement, ElementGroup elementGroup) { this.MergeRelate(sourceElement, elementGroup); }
-		internal void CallMergeDisconnect(ModelElement sourceElement) { this.MergeDisconnect(sourceElement); }
 
 		public override string ToString()
 		{

@@ -126,7 +126,8 @@ namespace Microsoft.VisualStudio.Modeling
 					if (assignment.RolePlayer != null)
 					{
 						link.roles[role.Index] = assignment.RolePlayer;
-						assignment.RolePlayer.linksPlayed.Add(link);
+						// A link is listed once by its player, even when it links the element to itself.
+						if (!assignment.RolePlayer.linksPlayed.Contains(link)) assignment.RolePlayer.linksPlayed.Add(link);
 					}
 					else if (assignment.RolePlayerMoniker != null)
 					{
@@ -224,13 +225,15 @@ namespace Microsoft.VisualStudio.Modeling
 			int index = role.Index;
 			ModelElement oldPlayer = link.roles[index];
 			if (oldPlayer == newPlayer) return;
-			int oldPosition = oldPlayer == null ? -1 : oldPlayer.linksPlayed.IndexOf(link);
+			bool oldStillPlays = oldPlayer != null && link.roles[1 - index] == oldPlayer;
+			int oldPosition = oldPlayer == null || oldStillPlays ? -1 : oldPlayer.linksPlayed.IndexOf(link);
 			if (oldPosition >= 0) oldPlayer.linksPlayed.RemoveAt(oldPosition);
 			link.roles[index] = newPlayer;
-			if (newPlayer != null) newPlayer.linksPlayed.Add(link);
+			bool added = newPlayer != null && !newPlayer.linksPlayed.Contains(link);
+			if (added) newPlayer.linksPlayed.Add(link);
 			this.RecordUndo(delegate
 			{
-				if (newPlayer != null) newPlayer.linksPlayed.Remove(link);
+				if (added) newPlayer.linksPlayed.Remove(link);
 				link.roles[index] = oldPlayer;
 				if (oldPosition >= 0) oldPlayer.linksPlayed.Insert(Math.Min(oldPosition, oldPlayer.linksPlayed.Count), link);
 			});

@@ -80,7 +80,7 @@ namespace Core.solmeren.state.application
             {
                 this.getServiceState().getComponentState("command").Data = ra.getCommand();
             }
-            this.ApplicationStarted = true;            
+            if (this.command_to_start == null) this.ApplicationStarted = true; // one that start() launched has started once wait_for_ra restored it
         }
 
         public override void end()
