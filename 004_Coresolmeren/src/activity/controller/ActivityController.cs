@@ -7,7 +7,8 @@
  * abcp:<id> link: it brings the activity to the server, resumes it there, subscribes this client to
  * its events, starts its applications through a StateManager and raises ActivityEvent. Events that
  * the server sends become ActivityEvents; participant events also go to the
- * CollaborationController.
+ * CollaborationController. The ApplicationRegistry gets this controller, to tell the windows of
+ * resumed activities from others.
  */
 using System;
 using System.Collections.Generic;
@@ -69,6 +70,7 @@ namespace Core.solmeren.activity.controller
 			ServerEventHandler.ServerOriginatedEvent += new ServerEventHandler.ServerEventHandlerMethod(OnServerEvent);
 
 			collaboration_controller = new CollaborationController(this);
+			ApplicationRegistry.Instance.ActivityController = this;
 		}
 
 		public static ActivityController getInstance()

@@ -6,7 +6,6 @@
 using System;
 
 namespace Core.solmeren.state.application {
-    [Serializable]
     public class IntraActivityEvent {
         private const char Separator = '|';
 

@@ -1,6 +1,6 @@
 /*
  * Polls the visible top-level windows (through EnumWindows) and reports each window that appears
- * (FOUND) or disappears (LOST) since the previous poll. The polling runs on a background thread;
+ * (FOUND) or no longer exists (LOST) since the previous poll. The polling runs on a background thread;
  * where the Win32 window enumeration is missing (not Windows) the monitor logs it and stops.
  */
 using System;
@@ -61,7 +61,12 @@ namespace Core.solmeren.state.manager {
                 }
             }
             foreach (IntPtr hwnd in known) {
-                if (!current.Contains(hwnd)) {
+                if (current.Contains(hwnd)) {
+                    continue;
+                }
+                if (Core.solmeren.utilities.Windows.windowExists(hwnd.ToInt32())) {
+                    current.Add(hwnd); // hidden, not gone
+                } else {
                     fire(hwnd, WindowEventType.LOST);
                 }
             }
