@@ -20,7 +20,6 @@ namespace SOLMEREN.Tools.Dsl
 			DomainRoles.Add(ClassHasOperations.OperationDomainRoleId, true);
 			DomainRoles.Add(InterfaceHasOperation.OperationDomainRoleId, true);
 			DomainRoles.Add(NamespaceHasClasses.ClassDomainRoleId, true);
-			DomainRoles.Add(NamespaceHasInterfaces.NamespaceDomainRoleId, true);
 			DomainRoles.Add(NamespaceHasInterfaces.InterfaceDomainRoleId, true);
 			DomainRoles.Add(ModelHasNamespaces.NamespaceDomainRoleId, true);
 			DomainRoles.Add(ModelHasComments.CommentDomainRoleId, true);

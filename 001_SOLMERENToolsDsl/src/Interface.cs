@@ -46,7 +46,7 @@ namespace SOLMEREN.Tools.Dsl
 		/// <summary>
 		/// Namespace (source role player).
 		/// </summary>
-		[DomainRole(DomainRoleOrder.Source, PropertyName = "Interfaces", PropertyDisplayNameKey = "SOLMEREN.Tools.Dsl.NamespaceHasInterfaces/Namespace.PropertyDisplayName", PropagatesDelete = true, Multiplicity = Multiplicity.ZeroMany)]
+		[DomainRole(DomainRoleOrder.Source, PropertyName = "Interfaces", PropertyDisplayNameKey = "SOLMEREN.Tools.Dsl.NamespaceHasInterfaces/Namespace.PropertyDisplayName", Multiplicity = Multiplicity.ZeroMany)]
 		[DomainObjectId("4fcb4a31-d5b9-433c-9a98-33ff8d84b487")]
 		[DslDesign::DisplayNameResource("SOLMEREN.Tools.Dsl.NamespaceHasInterfaces/Namespace.DisplayName", typeof(global::SOLMEREN.Tools.Dsl.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]
 		[DslDesign::DescriptionResource("SOLMEREN.Tools.Dsl.NamespaceHasInterfaces/Namespace.Description", typeof(global::SOLMEREN.Tools.Dsl.SOLMERENToolsDomainModel), "SOLMEREN.Tools.GeneratedCode.DomainModelResx")]

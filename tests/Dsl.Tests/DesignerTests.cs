@@ -83,11 +83,18 @@ namespace Dsl.Tests
 			return new PointD(shape.AbsoluteBounds.X + 0.05, shape.AbsoluteBounds.Y + 0.05);
 		}
 
-		/// <summary>Draws with the connection tool that carries the filter string, from one shape to another, as a view of the diagram would.</summary>
-		private Toolbox Draw(string filterString, ShapeElement from, ShapeElement to)
+		private static readonly IList<ModelingToolboxItem> ToolboxItems = new SOLMERENToolsToolboxHelper(new ServiceContainer()).CreateToolboxItems();
+
+		private static ModelingToolboxItem Tool(string id)
+		{
+			return ToolboxItems.Single(item => item.Id == id);
+		}
+
+		/// <summary>Draws with a connection tool of the toolbox from one shape to another, as a view of the diagram would.</summary>
+		private Toolbox Draw(string toolId, ShapeElement from, ShapeElement to)
 		{
 			Toolbox toolbox = new Toolbox();
-			toolbox.SetSelectedToolboxItem(new ToolboxItem { Filter = new[] { new ToolboxItemFilterAttribute(filterString) } });
+			toolbox.SetSelectedToolboxItem(Tool(toolId));
 			DiagramView view = new DiagramView { Diagram = this.diagram, Toolbox = toolbox };
 			view.DiagramClientView.OnMouseEnter(new PointD(0, 0));
 			view.DiagramClientView.OnMouseDown(Inside(from));
@@ -97,18 +104,63 @@ namespace Dsl.Tests
 		}
 
 		[Fact]
+		public void ToolboxPrototypesMergeIntoTheirParents()
+		{
+			Assert.Equal(13, ToolboxItems.Count);
+			Assert.Equal(SOLMERENToolsToolboxHelper.DefaultToolboxTabToolboxItemsCount, ToolboxItems.Count(item => item.TabNameId == "Class DiagramsToolboxTab"));
+			ElementOperations operations = new ElementOperations(this.store);
+			var drops = new[]
+			{
+				new { Tool = "NamespaceToolboxItem", Parent = (ModelElement)this.model, Type = typeof(Namespace) },
+				new { Tool = "StatefulNamespaceToolboxItem", Parent = (ModelElement)this.model, Type = typeof(StatefulNamespace) },
+				new { Tool = "CommentToolboxItem", Parent = (ModelElement)this.model, Type = typeof(Comment) },
+				new { Tool = "ClassToolboxItem", Parent = (ModelElement)this.ns, Type = typeof(Class) },
+				new { Tool = "StatefulClassToolboxItem", Parent = (ModelElement)this.ns, Type = typeof(StatefulClass) },
+				new { Tool = "InterfaceToolboxItem", Parent = (ModelElement)this.ns, Type = typeof(Interface) },
+				new { Tool = "AttributeToolboxItem", Parent = (ModelElement)this.item, Type = typeof(SOLMEREN.Tools.Dsl.Attribute) },
+				new { Tool = "StatefulAttributeToolboxItem", Parent = (ModelElement)this.item, Type = typeof(StatefulAttribute) },
+				new { Tool = "ClassOperationToolboxItem", Parent = (ModelElement)this.item, Type = typeof(ClassOperation) },
+				new { Tool = "InterfaceOperationToolboxItem", Parent = (ModelElement)this.priced, Type = typeof(InterfaceOperation) },
+			};
+			foreach (var drop in drops)
+			{
+				ModelElement created = operations.Merge(drop.Parent, Tool(drop.Tool).Prototype).Elements.Single();
+				Assert.IsType(drop.Type, created);
+				Assert.Same(drop.Parent, DomainClassInfo.FindEmbeddingElement(created));
+			}
+			Assert.Equal(4, this.ns.Classes.Count);
+			Assert.Same(ShapeOf<NamespaceShape>(this.ns), ShapeOf<ClassShape>(this.ns.Classes[2]).ParentShape);
+			Assert.Equal(new[] { "", "" }, Items(ShapeOf<ClassShape>(this.item), "AttributesCompartment"));
+			// A parent refuses what it does not embed, and nothing is created.
+			int count = this.store.ElementDirectory.AllElements.Count;
+			Assert.False(operations.CanMerge(this.model, Tool("ClassToolboxItem").Prototype));
+			Assert.Null(operations.Merge(this.model, Tool("ClassToolboxItem").Prototype));
+			Assert.Null(operations.Merge(this.ns, Tool("AttributeToolboxItem").Prototype));
+			Assert.Null(operations.Merge(this.item, Tool("InterfaceOperationToolboxItem").Prototype));
+			Assert.Null(operations.Merge(this.priced, Tool("ClassOperationToolboxItem").Prototype));
+			Assert.Null(operations.Merge(this.ns, Tool("NamespaceToolboxItem").Prototype));
+			Assert.Equal(count, this.store.ElementDirectory.AllElements.Count);
+		}
+
+		[Fact]
 		public void ConnectActionsCreateLinksBetweenTheRightEnds()
 		{
 			ClassShape itemShape = ShapeOf<ClassShape>(this.item), customerShape = ShapeOf<ClassShape>(this.customer);
-			Toolbox toolbox = this.Draw("Generalization.1.0", customerShape, itemShape);
+			Toolbox toolbox = this.Draw("GeneralizationToolboxItem", customerShape, itemShape);
 			Assert.Equal(new[] { this.customer }, this.item.SubClasses.ToArray());
 			Assert.Equal(1, toolbox.Used);
-			this.Draw("Generalization.1.0", itemShape, ShapeOf<InterfaceShape>(this.priced));
+			this.Draw("GeneralizationToolboxItem", itemShape, ShapeOf<InterfaceShape>(this.priced));
 			Assert.Equal(new[] { this.item }, this.priced.Classes.ToArray());
-			this.Draw("Association.1.0", itemShape, customerShape);
+			this.Draw("AssociationToolboxItem", itemShape, customerShape);
 			Assert.Equal(new[] { this.customer }, this.item.Associations.ToArray());
-			this.Draw("CommentsReferenceTypes.1.0", ShapeOf<CommentBoxShape>(this.comment), ShapeOf<NamespaceShape>(this.ns));
+			this.Draw("CommentsReferenceTypesToolboxItem", ShapeOf<CommentBoxShape>(this.comment), ShapeOf<NamespaceShape>(this.ns));
 			Assert.Equal(new[] { this.ns }, this.comment.Namespace.ToArray());
+			CommentConnector commentConnector = ShapeOf<CommentConnector>(CommentReferencesNamespace.GetLinks(this.comment, this.ns).Single());
+			Assert.Same(ShapeOf<CommentBoxShape>(this.comment), commentConnector.FromShape);
+			Assert.Same(ShapeOf<NamespaceShape>(this.ns), commentConnector.ToShape);
+			ImplementationConnector implementation = ShapeOf<ImplementationConnector>(InterfaceHasImplementors.GetLinks(this.priced, this.item).Single());
+			Assert.Same(ShapeOf<InterfaceShape>(this.priced), implementation.FromShape);
+			Assert.Same(itemShape, implementation.ToShape);
 		}
 
 		[Fact]
@@ -123,13 +175,13 @@ namespace Dsl.Tests
 			});
 			// A class that already is the target of an association accepts no second one.
 			Assert.False(ClassHasAssociatedClassesBuilder.CanAcceptSourceAndTarget(other, this.customer));
-			this.Draw("Association.1.0", ShapeOf<ClassShape>(other), ShapeOf<ClassShape>(this.customer));
+			this.Draw("AssociationToolboxItem", ShapeOf<ClassShape>(other), ShapeOf<ClassShape>(this.customer));
 			Assert.Empty(other.Associations);
 			// A comment refers to namespaces, classes and interfaces, not to comments.
 			Comment second = null;
 			this.InTransaction(() => { second = new Comment(this.partition); this.model.Comments.Add(second); });
 			Assert.False(CommentBuilder.CanAcceptSourceAndTarget(this.comment, second));
-			this.Draw("CommentsReferenceTypes.1.0", ShapeOf<CommentBoxShape>(this.comment), ShapeOf<CommentBoxShape>(second));
+			this.Draw("CommentsReferenceTypesToolboxItem", ShapeOf<CommentBoxShape>(this.comment), ShapeOf<CommentBoxShape>(second));
 			Assert.Empty(this.store.ElementDirectory.AllElements.OfType<CommentConnector>());
 			// An interface is no subclass.
 			Assert.False(ClassHasSubClassesBuilder.CanAcceptSourceAndTarget(this.item, this.priced));
@@ -161,6 +213,8 @@ namespace Dsl.Tests
 			Assert.Same(itemShape, generalization.FromShape);
 			Assert.Same(ShapeOf<StatefulClassShape>(cart), generalization.ToShape);
 			// Changing a role player moves the connector's end; deleting an element removes its shape and connectors.
+			this.InTransaction(() => association.Name = "owns");
+			Assert.Equal("owns", Text(connector, "Name"));
 			this.InTransaction(() => association.TargetClass = cart);
 			Assert.Same(ShapeOf<StatefulClassShape>(cart), connector.ToShape);
 			this.InTransaction(() => this.item.Delete());
@@ -208,6 +262,60 @@ namespace Dsl.Tests
 			this.diagram.SubscribeCompartmentItemsEvents();
 			this.InTransaction(() => this.item.Operations.Add(new ClassOperation(this.partition) { Name = "Run" }));
 			Assert.Equal(new[] { "Run" }, Items(ShapeOf<ClassShape>(this.item), "OperationsCompartment"));
+		}
+
+		[Fact]
+		public void ClosuresWalkWhatTheDomainModelChains()
+		{
+			SOLMEREN.Tools.Dsl.Attribute attribute = null;
+			ClassOperation operation = null;
+			ClassHasAssociatedClasses association = null;
+			this.InTransaction(() =>
+			{
+				this.item.Attributes.Add(attribute = new SOLMEREN.Tools.Dsl.Attribute(this.partition) { Name = "a" });
+				this.item.Operations.Add(operation = new ClassOperation(this.partition) { Name = "Run" });
+				this.priced.Operations.Add(new InterfaceOperation(this.partition) { Name = "Price" });
+				association = (ClassHasAssociatedClasses)ClassHasAssociatedClassesBuilder.Connect(this.item, this.customer);
+			});
+			ClassShape itemShape = ShapeOf<ClassShape>(this.item);
+			IList<ModelElement> delete = this.Closure(ClosureType.DeleteClosure, this.item);
+			Assert.Subset(new HashSet<ModelElement>(delete), new HashSet<ModelElement> { this.item, attribute, operation, association, itemShape, ShapeOf<AssociationConnector>(association) });
+			Assert.DoesNotContain(this.customer, delete);
+			Assert.DoesNotContain(this.ns, delete);
+			IList<ModelElement> copy = this.Closure(ClosureType.CopyClosure, this.item);
+			Assert.Contains(NamespaceHasClasses.GetLinkToNamespace(this.item), copy);
+			Assert.DoesNotContain(this.ns, copy);
+			Assert.DoesNotContain(itemShape, copy);
+			// The store propagates the delete the same way: an element takes what it embeds along, not its parent.
+			Assert.DoesNotContain(this.ns, this.Closure(ClosureType.DeleteClosure, this.priced));
+			this.InTransaction(() => this.priced.Delete());
+			Assert.False(this.ns.IsDeleted);
+			Assert.Empty(this.store.ElementDirectory.AllElements.OfType<InterfaceOperation>());
+			this.InTransaction(() => this.ns.Delete());
+			Assert.True(this.item.IsDeleted && attribute.IsDeleted && operation.IsDeleted && association.IsDeleted && itemShape.IsDeleted);
+			Assert.False(this.model.IsDeleted);
+		}
+
+		private IList<ModelElement> Closure(ClosureType type, ModelElement root)
+		{
+			IElementVisitorFilter filter = this.store.GetDomainModel<SOLMERENToolsDomainModel>().GetClosureFilter(type, new[] { root });
+			ElementWalker walker = new ElementWalker(filter);
+			walker.DoVisitElements(new[] { root });
+			return walker.Visited;
+		}
+
+		/// <summary>Model.ValidateMonikerAmbiguity runs in the Load validation of the helper and in an Open validation. Every moniker here is an element's id, so a valid model logs nothing.</summary>
+		[Fact]
+		public void ValidationRunsOnLoadAndOpen()
+		{
+			ValidationController controller = new ValidationController();
+			Store loaded = new Store(typeof(CoreDesignSurfaceDomainModel), typeof(SOLMERENToolsDomainModel));
+			string file = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Models", "Shop.solmeren");
+			SerializationResult result = new SerializationResult();
+			Assert.NotNull(SOLMERENToolsSerializationHelper.Instance.LoadModelAndDiagram(result, loaded, file, file + ".diagram", null, controller));
+			Assert.False(result.Failed);
+			Assert.Empty(controller.ValidationMessages);
+			Assert.True(controller.Validate(this.store, ValidationCategories.Open));
 		}
 
 		/// <summary>A host's toolbox: it hands out the selected item and counts the uses the diagram reports.</summary>

@@ -18,6 +18,8 @@ namespace Microsoft.VisualStudio.Modeling
 		public Guid DomainClassId { get; private set; }
 		public Guid ElementId { get; private set; }
 		public IDictionary<Guid, object> PropertyValues { get; private set; }
+		/// <summary>The ids of a link's source and target players; null for an element.</summary>
+		public Guid[] RolePlayerIds { get; protected set; }
 	}
 
 	public class ProtoElement : ProtoElementBase
@@ -27,6 +29,8 @@ namespace Microsoft.VisualStudio.Modeling
 		{
 			foreach (DomainPropertyInfo property in element.GetDomainClass().AllDomainProperties)
 				this.PropertyValues[property.Id] = property.GetValue(element);
+			ElementLink link = element as ElementLink;
+			if (link != null) this.RolePlayerIds = new Guid[] { link.roles[0].Id, link.roles[1].Id };
 		}
 	}
 

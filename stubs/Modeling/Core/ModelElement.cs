@@ -87,6 +87,8 @@ namespace Microsoft.VisualStudio.Modeling
 		{
 		}
 
+		internal bool CallCanMerge(ProtoElementBase rootElement, ElementGroupPrototype elementGroupPrototype) { return this.CanMerge(rootElement, elementGroupPrototype); }
+		internal void CallMergeRelate(ModelElement sourceElement, ElementGroup elementGroup) { this.MergeRelate(sourceElement, elementGroup); }
 
 		public override string ToString()
 		{
