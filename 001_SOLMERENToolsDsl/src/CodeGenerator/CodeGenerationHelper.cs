@@ -141,8 +141,7 @@ namespace SOLMEREN.Tools.Dsl.CodeGenerator
 
             if (cls is StatefulClass)
             {
-                CodeAttributeDeclaration attrDecl = new CodeAttributeDeclaration();
-                attrDecl.Name = "Core.solmeren.state.application.StatefulClass";
+                CodeAttributeDeclaration attrDecl = new CodeAttributeDeclaration(new CodeTypeReference("Core.solmeren.state.application.StatefulApplication", CodeTypeReferenceOptions.GlobalReference));
                 ctd.CustomAttributes.Add(attrDecl);
             }
             
@@ -152,7 +151,9 @@ namespace SOLMEREN.Tools.Dsl.CodeGenerator
                 CodeMemberMethod method = new CodeMemberMethod();
                 method.Name = op.Name;
                 method.Attributes = MemberAttributes.Public;
-                method.ReturnType = new CodeTypeReference(op.Type);
+                method.ReturnType = GetTypeReference(op.Type);
+                if (method.ReturnType.BaseType != typeof(void).FullName) // a body of the generated class must return
+                    method.Statements.Add(new CodeThrowExceptionStatement(new CodeObjectCreateExpression(typeof(NotImplementedException))));
                 
                 ctd.Members.Add(method);
             }
@@ -175,17 +176,31 @@ namespace SOLMEREN.Tools.Dsl.CodeGenerator
 
         private void GenerateField(Attribute att, CodeTypeDeclaration ctdecl)
         {
-            CodeMemberField cmf = new CodeMemberField(att.Type, att.Name);
+            CodeMemberField cmf = new CodeMemberField(GetTypeReference(att.Type), att.Name);
 
             if (att is StatefulAttribute) {
-                  CodeAttributeDeclaration attrDecl = new CodeAttributeDeclaration();
-                  attrDecl.Name = "Core.solmeren.state.application.StatefulComponent";
+                  CodeAttributeDeclaration attrDecl = new CodeAttributeDeclaration(new CodeTypeReference("Core.solmeren.state.application.StatefulComponent", CodeTypeReferenceOptions.GlobalReference));
                   string id = (att as StatefulAttribute).Identifier;
                   attrDecl.Arguments.Add(new CodeAttributeArgument(new CodePrimitiveExpression(id)));
                   cmf.CustomAttributes.Add(attrDecl);
             }
 
             ctdecl.Members.Add(cmf);
+        }
+
+        /// <summary>
+        /// The type that a model names, by its C# keyword (int, string, void, ...) or by its name.
+        /// </summary>
+        private CodeTypeReference GetTypeReference(string name)
+        {
+            foreach (Type type in new Type[] { typeof(void), typeof(object), typeof(string), typeof(bool), typeof(char), typeof(byte), typeof(sbyte), typeof(short), typeof(ushort), typeof(int), typeof(uint), typeof(long), typeof(ulong), typeof(float), typeof(double), typeof(decimal) })
+            {
+                if (_provider.GetTypeOutput(new CodeTypeReference(type)) == name)
+                {
+                    return new CodeTypeReference(type);
+                }
+            }
+            return new CodeTypeReference(name);
         }
 
         /// <summary>
@@ -211,7 +226,7 @@ namespace SOLMEREN.Tools.Dsl.CodeGenerator
             {
                 CodeMemberMethod method = new CodeMemberMethod();
                 method.Name = op.Name;
-                method.ReturnType = new CodeTypeReference(op.Type);
+                method.ReturnType = GetTypeReference(op.Type);
 
                 ctd.Members.Add(method);
 
