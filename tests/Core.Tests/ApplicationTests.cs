@@ -113,7 +113,6 @@ public static class Program
             Directory.CreateDirectory(folder);
             controller = new ActivityController();
             controller.Logon(new User("anne", "Anne"), "desk");
-            ApplicationRegistry.Instance.ActivityController = controller;
         }
 
         public void Dispose()
@@ -171,7 +170,7 @@ public static class Program
             StateManager sm = Resume("<service id=\"note1\" type=\"proxy\">", "command", "C:\\Viewer\\viewer.exe", "text", "hello");
             string id = sm.getId();
 
-            sm.suspend();
+            controller.Suspend(id);
 
             ActivityState posted = ServerProxy.DefaultServer.GetActivity(id);
             Assert.Equal("hello", Component(posted, "text"));
@@ -198,7 +197,7 @@ public static class Program
             }
             finally
             {
-                sm.suspend();
+                controller.Suspend(id);
             }
         }
 
@@ -209,7 +208,7 @@ public static class Program
             StateManager sm = Resume("<service id=\"remote1\" type=\"remoteapplication\">", "command", App.Value + " " + log, "text", "draft");
             string id = sm.getId();
 
-            sm.suspend();
+            controller.Suspend(id);
 
             ActivityState posted = ServerProxy.DefaultServer.GetActivity(id);
             Assert.Equal("draft", Component(posted, "text"));
@@ -223,7 +222,7 @@ public static class Program
             StateManager sm = Resume("<service id=\"note3\" type=\"abcwrapper\">", "command", App.Value);
             string id = sm.getId();
 
-            sm.suspend();
+            controller.Suspend(id);
 
             byte[] png = ServerProxy.DefaultServer.GetResource(id, "application.note3.screenshot");
             using (Image shot = Image.FromStream(new MemoryStream(png)))

@@ -2,13 +2,13 @@
  * The client's controller. Its constructor wires what nothing else creates: the ABCP connection to
  * the activity server named by the settings ServerHostname and ServerPort, handed to the
  * ServerProxy singleton; the ServerEventManager, whose listener receives the server's events on the
- * settings' ListenerPort; and the CollaborationController. Logon registers this host with the
- * server and logs the user on. ResumeFromPath resumes the activity of an .aml file or of an
- * abcp:<id> link: it brings the activity to the server, resumes it there, subscribes this client to
- * its events, starts its applications through a StateManager and raises ActivityEvent. Events that
- * the server sends become ActivityEvents; participant events also go to the
- * CollaborationController. The ApplicationRegistry gets this controller, to tell the windows of
- * resumed activities from others.
+ * settings' ListenerPort; and the CollaborationController. The ApplicationRegistry gets this
+ * controller, to tell the windows of resumed activities from others. Logon registers this host
+ * with the server and logs the user on. ResumeFromPath resumes the activity of an .aml file or of
+ * an abcp:<id> link: it brings the activity to the server, resumes it there, subscribes this client
+ * to its events, starts its applications through a StateManager and raises ActivityEvent; Suspend
+ * undoes that and posts the applications' state. Events that the server sends become
+ * ActivityEvents; participant events also go to the CollaborationController.
  */
 using System;
 using System.Collections.Generic;
@@ -199,6 +199,29 @@ namespace Core.solmeren.activity.controller
 
 			publishGenericEvent("Resumed activity " + id);
 			publishActivityEvent(this, new ActivityEventArgs(ServerEvent.ABCP_EVENT_TYPES.ACTIVITY_RESUMED, id));
+		}
+
+		/// <summary>
+		/// Suspends a resumed activity: its applications' state goes back into the activity, which
+		/// is posted to the server, the applications end, and this client no longer listens to the
+		/// activity's events.
+		/// </summary>
+		public void Suspend(string activity_id)
+		{
+			StateManager sm;
+			lock (state_managers)
+			{
+				if (!state_managers.TryGetValue(activity_id, out sm))
+					return;
+				state_managers.Remove(activity_id);
+			}
+			server_event_manager.unregisterStateManager(sm);
+			sm.suspend();
+			ServerProxy.DefaultServer.Suspend(activity_id, active_user == null ? "" : active_user.Id, host_name);
+			ServerProxy.DefaultServer.UnSubscribe(ip_address, server_event_manager.Listener.Port.ToString(), activity_id);
+
+			publishGenericEvent("Suspended activity " + activity_id);
+			publishActivityEvent(this, new ActivityEventArgs(ServerEvent.ABCP_EVENT_TYPES.ACTIVITY_SUSPENDED, activity_id));
 		}
 
 		public void FireFileIncludedEvent(FileInfo file, string activity_id)
