@@ -226,10 +226,6 @@ namespace SOLMEREN.Tools.Dsl
 			{
 				this.AddError(serializationContext, 0, 0, ex.Message);
 			}
-			catch (InvalidOperationException ex)
-			{	// The store refuses a second element under an Id that the file already used.
-				this.AddError(serializationContext, 0, 0, ex.Message);
-			}
 			return serializationContext.Result.Failed ? null : root;
 		}
 

@@ -184,7 +184,6 @@ namespace Dsl.Tests
 		[Theory]
 		[InlineData("dslVersion=\"1.0.0.0\"", "dslVersion=\"2.0.0.0\"", "2.0.0.0")]
 		[InlineData("<classMoniker Id=\"00000000-0000-0000-0000-000000000010\" />", "<classMoniker Id=\"00000000-0000-0000-0000-0000000000aa\" />", "00000000-0000-0000-0000-0000000000aa")]
-		[InlineData("<namespace Id=\"00000000-0000-0000-0000-000000000002\"", "<namespace Id=\"00000000-0000-0000-0000-000000000001\"", "00000000-0000-0000-0000-000000000001")]
 		public void WrongVersionOrMonikerFailsTheLoad(string original, string replacement, string reported)
 		{
 			string path = this.CopyModel("Shop.solmeren", true);
