@@ -28,11 +28,6 @@ namespace ActivityServer
         /// <summary>The port the server listens on (the one given, or the one bound for 0).</summary>
         public int Port { get; private set; }
 
-        public ActivityStore Store
-        {
-            get { return store; }
-        }
-
         public void Start(int port)
         {
             listener = new TcpListener(IPAddress.Loopback, port);

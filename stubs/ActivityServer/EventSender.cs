@@ -89,12 +89,6 @@ namespace ActivityServer
             }
         }
 
-        public int CountSubscribers(string activity)
-        {
-            lock (subscribers)
-                return subscribers.FindAll(s => s.Activity == activity).Count;
-        }
-
         /// <summary>Queues the event for every subscriber of the activity.</summary>
         public void Send(string activity, string action, string body, string service = null)
         {

@@ -36,6 +36,7 @@ namespace Core.Tests
             Settings.Default.ServerHostname = "127.0.0.1";
             Settings.Default.ServerPort = server.Port;
             Settings.Default.ListenerPort = FrontendTests.FreePort();
+            Settings.Default.Localhost = "127.0.0.1";
             ActivityController.BaseDirectory = folder;
             ac = new ActivityController();
             ac.Logon(anne, "host-a");
@@ -46,6 +47,8 @@ namespace Core.Tests
             ac.ServerConnection.goOffline();
             ac.ServerEventManager.Kill();
             server.Stop();
+            if (Directory.Exists(folder))
+                Directory.Delete(folder, true);
         }
 
         private static ServerProxy Proxy
@@ -321,6 +324,7 @@ namespace Core.Tests
                         last = b;
                     byte[] partial = Encoding.ASCII.GetBytes("ABCP/1.0 200 OK\nContent-Len");
                     s.Write(partial, 0, partial.Length);
+                    dropper.Stop(); // no reconnection can be accepted before the assert
                 }
             });
             t.Start();

@@ -117,7 +117,7 @@ public static class Program
 
         public void Dispose()
         {
-            controller.ServerEventManager.Kill();
+            FrontendTests.Close(controller);
             server.Stop();
             Directory.Delete(folder, true);
         }

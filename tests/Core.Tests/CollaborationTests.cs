@@ -42,14 +42,21 @@ namespace Core.Tests
         public void Dispose()
         {
             Settings.Default.Localhost = localhost;
+            foreach (ActivityController ac in controllers)
+                FrontendTests.Close(ac);
             server.Stop();
+            Directory.Delete(folder, true);
         }
 
-        private static ActivityController NewController(string address)
+        private readonly List<ActivityController> controllers = new List<ActivityController>();
+
+        private ActivityController NewController(string address)
         {
             Settings.Default.Localhost = address;
             Settings.Default.ListenerPort = FrontendTests.FreePort();
-            return new ActivityController();
+            ActivityController ac = new ActivityController();
+            controllers.Add(ac);
+            return ac;
         }
 
         /// <summary>The server holds the activity's receiver location of that type.</summary>
@@ -160,6 +167,7 @@ namespace Core.Tests
             string aml = WriteActivity("");
             using (ParticipantFrontend frontend = new ParticipantFrontend())
             {
+                controllers.Add(frontend.ActivityController);
                 frontend.ActivityController.ResumeFromPath(aml);
                 string id = frontend.ActivityController.getCurrentStateManagers()[0].getId();
 

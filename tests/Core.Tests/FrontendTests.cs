@@ -46,12 +46,28 @@ namespace Core.Tests
             Settings.Default.ServerHostname = "127.0.0.1";
             Settings.Default.ServerPort = server.Port;
             Settings.Default.ListenerPort = FreePort();
+            Settings.Default.Localhost = "127.0.0.1";
             ActivityController.BaseDirectory = folder;
         }
 
         public void Dispose()
         {
             server.Stop();
+            if (Directory.Exists(folder))
+                Directory.Delete(folder, true);
+        }
+
+        /// <summary>Ends a controller's connection retries and its listener for server events.</summary>
+        internal static void Close(ActivityController ac)
+        {
+            try
+            {
+                ac.ServerConnection.goOffline();
+            }
+            catch (NullReferenceException)
+            {   // it never sent a request, so it has no connector
+            }
+            ac.ServerEventManager.Kill();
         }
 
         internal static int FreePort()
@@ -86,6 +102,7 @@ namespace Core.Tests
                 Assert.True(resumed.WaitOne(5000));
                 Assert.Single(frontend.ActivityController.getCurrentStateManagers());
                 Assert.Equal("Meeting", frontend.ActivityController.getCurrentStateManagers()[0].getCurrentActivityState().getName());
+                Close(frontend.ActivityController);
             }
         }
     }

@@ -275,7 +275,7 @@ namespace Core.solmeren.activity.controller
 
 		private void OnServerEvent(object sender, ServerEvent se)
 		{
-			if (se.ReceiverUID != null && se.ReceiverUID != unique_id)
+			if (sender != server_event_manager.getServerEventHandler())
 				return;
 			switch (se.type)
 			{

@@ -6,6 +6,7 @@
  * state_changed. publish() does the same at once for a change an application reported itself.
  */
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Threading;
 using Core.solmeren.communication;
@@ -57,8 +58,15 @@ namespace Core.solmeren.state.serverEvents {
         private void monitor() {
             // the first reading only records the state the applications were resumed with
             bool first = true;
-            while (monitoring) {
-                foreach (StateManager sm in manager.getAllPublishingStateManagers()) {
+            // a monitor that was stopped and started again within one interval leaves the old thread to end
+            while (monitoring && thread == Thread.CurrentThread) {
+                ArrayList publishers;
+                try {
+                    publishers = manager.getAllPublishingStateManagers();
+                } catch (InvalidOperationException) { // a state manager was registered meanwhile: read again next time
+                    publishers = new ArrayList();
+                }
+                foreach (StateManager sm in publishers) {
                     foreach (LocalApplication app in sm.Applications) {
                         if (!app.ApplicationStarted || app.ServiceState == null) {
                             continue;

@@ -42,25 +42,13 @@ namespace Core.solmeren.activity.collaboration.adhoc
                 {
                     instance = new AdHocCollaborationController();
                     ActivityController ac = ActivityController.getInstance();
-                    instance.me = new Peer(ac != null ? ac.IPAddress : LocalAddress());
+                    instance.me = new Peer(ac != null ? ac.IPAddress : IPAddress.Loopback.ToString());
                     instance.me.id = Environment.UserName;
                     instance.me.username = Environment.UserName;
                     instance.me.location = Environment.MachineName;
                 }
                 return instance;
             }
-        }
-
-        private static string LocalAddress()
-        {
-            try
-            {
-                foreach (IPAddress address in Dns.GetHostAddresses(Dns.GetHostName()))
-                    if (address.AddressFamily == AddressFamily.InterNetwork && !IPAddress.IsLoopback(address))
-                        return address.ToString();
-            }
-            catch (Exception) { }
-            return IPAddress.Loopback.ToString();
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace Core.solmeren.state.application.remoting
 		public int LocalWindowHandle { get { return whandle; } }
 		public string LocalExecutable { get { return getCommand(); } }
 		public System.Collections.Generic.List<string> StateIds { get { return new System.Collections.Generic.List<string>(getAllStateIds()); } }
-		public string getUrl() { return null; }
+		public string getUrl() { return System.Runtime.Remoting.RemotingServices.GetObjectUri(this); }
 
 		private SOLMERENApplication abca;
 		private Int32 whandle;
