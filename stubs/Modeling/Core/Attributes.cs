@@ -35,7 +35,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public Multiplicity Multiplicity { get; set; }
 		public bool PropagatesDelete { get; set; }
 		public bool PropagatesCopy { get; set; }
-		public bool IsPropertyGenerator { get; set; }
 	}
 
 	/// <summary>Marks the domain property that names an element.</summary>

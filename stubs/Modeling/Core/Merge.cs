@@ -127,8 +127,6 @@ namespace Microsoft.VisualStudio.Modeling
 			this.filters.Add(filter);
 		}
 
-		public ReadOnlyCollection<IElementVisitorFilter> Filters { get { return this.filters.AsReadOnly(); } }
-
 		public virtual VisitorFilterResult ShouldVisitRelationship(ElementWalker walker, ModelElement sourceElement, DomainRoleInfo sourceRoleInfo, DomainRelationshipInfo domainRelationshipInfo, ElementLink targetRelationship)
 		{
 			return Combine(f => f.ShouldVisitRelationship(walker, sourceElement, sourceRoleInfo, domainRelationshipInfo, targetRelationship));

@@ -27,11 +27,7 @@ namespace Microsoft.VisualStudio.Modeling
 	/// <summary>Metadata of a loaded domain model.</summary>
 	public sealed class DomainModelInfo : DomainObjectInfo
 	{
-		internal DomainModelInfo(Guid id, string name, Type implementationType) : base(null, id, name)
-		{
-			this.ImplementationType = implementationType;
-		}
-		public Type ImplementationType { get; private set; }
+		internal DomainModelInfo(Guid id, string name) : base(null, id, name) { }
 		public new DomainModelInfo DomainModel { get { return this; } }
 	}
 
@@ -50,8 +46,6 @@ namespace Microsoft.VisualStudio.Modeling
 
 		public Type ImplementationClass { get; private set; }
 		public DomainClassInfo BaseDomainClass { get; internal set; }
-
-		public ReadOnlyCollection<DomainClassInfo> LocalDescendants { get { return this.localDescendants.AsReadOnly(); } }
 
 		/// <summary>Every class that derives from this one, directly or not (not this class itself).</summary>
 		public ReadOnlyCollection<DomainClassInfo> AllDescendants
@@ -257,9 +251,7 @@ namespace Microsoft.VisualStudio.Modeling
 		public bool PropagatesDelete { get; private set; }
 		public bool PropagatesCopy { get; private set; }
 		public bool IsMany { get { return this.Multiplicity == Multiplicity.ZeroMany || this.Multiplicity == Multiplicity.OneMany; } }
-		public bool IsOne { get { return !this.IsMany; } }
 		public bool IsEmbedding { get { return this.DomainRelationship.IsEmbedding && this.IsSource; } }
-		public bool IsEmbedded { get { return this.DomainRelationship.IsEmbedding && !this.IsSource; } }
 		internal int Index { get { return this.IsSource ? 0 : 1; } }
 
 		public DomainRoleInfo OppositeDomainRole
@@ -482,7 +474,7 @@ namespace Microsoft.VisualStudio.Modeling
 		internal void Register(DomainModel domainModel, RuleManager ruleManager)
 		{
 			Type modelType = domainModel.GetType();
-			DomainModelInfo modelInfo = new DomainModelInfo(domainModel.Id, modelType.Name, modelType);
+			DomainModelInfo modelInfo = new DomainModelInfo(domainModel.Id, modelType.Name);
 			domainModel.DomainModelInfo = modelInfo;
 			this.models.Add(modelInfo);
 			List<DomainClassInfo> added = new List<DomainClassInfo>();

@@ -43,7 +43,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public DomainPropertyInfo DomainProperty { get; private set; }
 		public object OldValue { get; private set; }
 		public object NewValue { get; private set; }
-		public Guid ElementId { get { return this.ModelElement.Id; } }
 		internal override ModelElement Subject { get { return this.ModelElement; } }
 	}
 
@@ -61,8 +60,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public DomainRelationshipInfo DomainRelationship { get { return this.ElementLink.GetDomainRelationship(); } }
 		public ModelElement OldRolePlayer { get; private set; }
 		public ModelElement NewRolePlayer { get; private set; }
-		public Guid OldRolePlayerId { get { return this.OldRolePlayer == null ? Guid.Empty : this.OldRolePlayer.Id; } }
-		public Guid NewRolePlayerId { get { return this.NewRolePlayer == null ? Guid.Empty : this.NewRolePlayer.Id; } }
 		internal override ModelElement Subject { get { return this.ElementLink; } }
 	}
 
@@ -166,12 +163,6 @@ namespace Microsoft.VisualStudio.Modeling
 		{
 			Rule rule;
 			if (ruleType != null && this.rules.TryGetValue(ruleType, out rule)) rule.IsEnabled = false;
-		}
-
-		public bool IsRuleEnabled(Type ruleType)
-		{
-			Rule rule;
-			return ruleType != null && this.rules.TryGetValue(ruleType, out rule) && rule.IsEnabled;
 		}
 
 		internal void FireInline(StoreEventArgs change) { this.Fire(change, true); }
@@ -293,7 +284,6 @@ namespace Microsoft.VisualStudio.Modeling
 			return this.open.Count > 0 && this.open[this.open.Count - 1].IsSerializing;
 		}
 
-		public bool InTransaction { get { return this.open.Count > 0; } }
 		public Transaction CurrentTransaction { get { return this.open.Count > 0 ? this.open[this.open.Count - 1] : null; } }
 		public Transaction TopLevelTransaction { get { return this.open.Count > 0 ? this.open[0] : null; } }
 	}
@@ -317,7 +307,6 @@ namespace Microsoft.VisualStudio.Modeling
 			this.Name = name;
 			this.IsSerializing = isSerializing;
 			this.IsActive = true;
-			this.Context = new TransactionContext();
 			Transaction top = manager.TopLevelTransaction;
 			this.undoStart = top == null ? 0 : top.undo.Count;
 			this.changesStart = top == null ? 0 : top.changes.Count;
@@ -326,10 +315,7 @@ namespace Microsoft.VisualStudio.Modeling
 		public string Name { get; private set; }
 		public bool IsSerializing { get; private set; }
 		public bool IsActive { get; private set; }
-		public bool IsNested { get { return this.manager.open.IndexOf(this) > 0; } }
 		public Store Store { get { return this.manager.Store; } }
-		public TransactionContext Context { get; private set; }
-		public bool HasPendingChanges { get { return this.TopLevel.undo.Count > this.undoStart; } }
 
 		private Transaction TopLevel { get { return this.manager.TopLevelTransaction ?? this; } }
 
@@ -373,13 +359,6 @@ namespace Microsoft.VisualStudio.Modeling
 		{
 			if (this.IsActive) this.Rollback();
 		}
-	}
-
-	/// <summary>Values callers attach to a transaction.</summary>
-	public class TransactionContext
-	{
-		public TransactionContext() { this.ContextInfo = new Dictionary<object, object>(); }
-		public Dictionary<object, object> ContextInfo { get; private set; }
 	}
 
 	#endregion

@@ -44,14 +44,11 @@ namespace Microsoft.VisualStudio.Modeling
 		public TransactionManager TransactionManager { get; private set; }
 		public EventManagerDirectory EventManagerDirectory { get; private set; }
 		public bool Disposed { get; private set; }
-		public bool InUndoRedoOrRollback { get { return this.quiet > 0; } }
 
 		public bool InSerializationTransaction
 		{
 			get { Transaction t = this.TransactionManager.CurrentTransaction; return t != null && t.IsSerializing; }
 		}
-
-		public ICollection<DomainModel> DomainModels { get { return this.domainModels.Values; } }
 
 		/// <summary>Creates and registers each domain model type (constructor taking the store) once.</summary>
 		public void LoadDomainModels(params Type[] domainModelTypes)
@@ -308,11 +305,9 @@ namespace Microsoft.VisualStudio.Modeling
 		internal Partition(Store store)
 		{
 			this.Store = store;
-			this.AlternateId = Guid.NewGuid();
 		}
 
 		public Store Store { get; private set; }
-		public Guid AlternateId { get; private set; }
 		public DomainDataDirectory DomainDataDirectory { get { return this.Store.DomainDataDirectory; } }
 		public ElementDirectory ElementDirectory { get { return this.Store.ElementDirectory; } }
 		public ElementFactory ElementFactory { get { return this.Store.ElementFactory; } }

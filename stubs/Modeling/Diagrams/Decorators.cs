@@ -94,12 +94,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		}
 
 		public Image DefaultImage { get; set; }
-
-		/// <summary>The image shown on the given shape: a bound image value, else the default image.</summary>
-		public virtual Image GetDisplayImage(ShapeElement parentShape)
-		{
-			return GetValue(parentShape) as Image ?? DefaultImage;
-		}
 	}
 
 	/// <summary>Where a decorator sits on a node shape.</summary>

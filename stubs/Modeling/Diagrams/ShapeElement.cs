@@ -109,12 +109,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			}
 		}
 
-		/// <summary>The style set the shape uses.</summary>
-		public StyleSet StyleSet
-		{
-			get { return this.ClassStyleSet; }
-		}
-
 		/// <summary>Builds a style set and lets InitializeResources fill it.</summary>
 		protected StyleSet CreateClassStyleSet()
 		{
@@ -123,16 +117,9 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			return styleSet;
 		}
 
-		/// <summary>Fills a class style set; the base sets the default pens, brushes and font.</summary>
+		/// <summary>Fills a class style set; the base adds nothing, as nothing is drawn.</summary>
 		protected virtual void InitializeResources(StyleSet classStyleSet)
 		{
-			classStyleSet.OverridePen(DiagramPens.ShapeOutline, new PenSettings { Color = Color.Black });
-			classStyleSet.OverridePen(DiagramPens.ConnectionLine, new PenSettings { Color = Color.Black });
-			classStyleSet.OverridePen(DiagramPens.ConnectionLineDecorator, new PenSettings { Color = Color.Black });
-			classStyleSet.OverrideBrush(DiagramBrushes.ShapeBackground, new BrushSettings { Color = Color.White });
-			classStyleSet.OverrideBrush(DiagramBrushes.ConnectionLineDecorator, new BrushSettings { Color = Color.Black });
-			classStyleSet.OverrideBrush(DiagramBrushes.ShapeText, new BrushSettings { Color = Color.Black });
-			classStyleSet.AddFont(DiagramFonts.ShapeText, null, new FontSettings());
 		}
 
 		/// <summary>Sets per-instance resources once the shape is created.</summary>

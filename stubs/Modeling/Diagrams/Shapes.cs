@@ -31,12 +31,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		{
 		}
 
-		/// <summary>The connectors that end at this shape.</summary>
-		public IList<BinaryLinkShape> Connectors
-		{
-			get { return this.connectors.AsReadOnly(); }
-		}
-
 		internal void Attach(BinaryLinkShape connector)
 		{
 			if (!this.connectors.Contains(connector)) this.connectors.Add(connector);
@@ -84,7 +78,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 		private NodeShape fromShape;
 		private NodeShape toShape;
-		private VGRoutingStyle? routingStyle;
 
 		protected BinaryLinkShape(Partition partition, params PropertyAssignment[] propertyAssignments)
 			: base(partition, propertyAssignments)
@@ -140,12 +133,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		protected virtual VGRoutingStyle DefaultRoutingStyle
 		{
 			get { return VGRoutingStyle.VGRSRectilinear; }
-		}
-
-		public VGRoutingStyle RoutingStyle
-		{
-			get { return this.routingStyle ?? this.DefaultRoutingStyle; }
-			set { this.routingStyle = value; }
 		}
 
 		/// <summary>Name of the relationship a connector read from a file showed, until it is bound to its link again.</summary>

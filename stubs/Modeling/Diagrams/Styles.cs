@@ -27,65 +27,27 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 		public override bool Equals(object obj) { return Equals(obj as StyleSetResourceId); }
 		public override int GetHashCode() { return Prefix.GetHashCode() ^ Name.GetHashCode(); }
-		public override string ToString() { return Prefix.Length == 0 ? Name : Prefix + "." + Name; }
 	}
 
-	/// <summary>Pen values; only the values that were set override an inherited pen.</summary>
+	/// <summary>Pen values.</summary>
 	public class PenSettings
 	{
-		private Color? color;
-		private DashStyle? dashStyle;
-		private float? width;
-
-		public Color Color { get { return color ?? Color.Black; } set { color = value; } }
-		public DashStyle DashStyle { get { return dashStyle ?? DashStyle.Solid; } set { dashStyle = value; } }
-		public float Width { get { return width ?? 0.01f; } set { width = value; } }
-
-		internal PenSettings MergeOnto(PenSettings inherited)
-		{
-			PenSettings result = new PenSettings();
-			result.color = color ?? (inherited == null ? null : inherited.color);
-			result.dashStyle = dashStyle ?? (inherited == null ? null : inherited.dashStyle);
-			result.width = width ?? (inherited == null ? null : inherited.width);
-			return result;
-		}
+		public Color Color { get; set; }
+		public DashStyle DashStyle { get; set; }
 	}
 
-	/// <summary>Brush values; only the values that were set override an inherited brush.</summary>
+	/// <summary>Brush values.</summary>
 	public class BrushSettings
 	{
-		private Color? color;
-
-		public Color Color { get { return color ?? Color.White; } set { color = value; } }
-
-		internal BrushSettings MergeOnto(BrushSettings inherited)
-		{
-			BrushSettings result = new BrushSettings();
-			result.color = color ?? (inherited == null ? null : inherited.color);
-			return result;
-		}
+		public Color Color { get; set; }
 	}
 
-	/// <summary>Font values; only the values that were set override the base font.</summary>
+	/// <summary>Font values.</summary>
 	public class FontSettings
 	{
-		private FontStyle? style;
-		private float? size;
-		private string faceName;
-
-		public FontStyle Style { get { return style ?? FontStyle.Regular; } set { style = value; } }
+		public FontStyle Style { get; set; }
 		/// <summary>Height in diagram units (inches).</summary>
-		public float Size { get { return size ?? 0.1f; } set { size = value; } }
-		public string FaceName { get { return faceName ?? "Tahoma"; } set { faceName = value; } }
-
-		internal FontSettings MergeOnto(FontSettings inherited)
-		{
-			FontSettings result = new FontSettings();
-			result.style = style ?? (inherited == null ? null : inherited.style);
-			result.size = size ?? (inherited == null ? null : inherited.size);
-			result.faceName = faceName ?? (inherited == null ? null : inherited.faceName);
-			return result;
-		}
+		public float Size { get; set; }
 	}
 
 	/// <summary>Well-known pen ids.</summary>
@@ -101,7 +63,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	{
 		public static readonly StyleSetResourceId ShapeBackground = new StyleSetResourceId(string.Empty, "ShapeBackground");
 		public static readonly StyleSetResourceId ConnectionLineDecorator = new StyleSetResourceId(string.Empty, "ConnectionLineDecorator");
-		public static readonly StyleSetResourceId ShapeText = new StyleSetResourceId(string.Empty, "ShapeText");
 	}
 
 	/// <summary>Well-known font ids.</summary>
@@ -110,66 +71,29 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public static readonly StyleSetResourceId ShapeText = new StyleSetResourceId(string.Empty, "ShapeText");
 	}
 
-	/// <summary>A set of pens, brushes and fonts by id, optionally over a parent set.</summary>
+	/// <summary>A set of pens, brushes and fonts by id.</summary>
 	public class StyleSet
 	{
-		private readonly StyleSet parent;
 		private readonly Dictionary<StyleSetResourceId, PenSettings> pens = new Dictionary<StyleSetResourceId, PenSettings>();
 		private readonly Dictionary<StyleSetResourceId, BrushSettings> brushes = new Dictionary<StyleSetResourceId, BrushSettings>();
 		private readonly Dictionary<StyleSetResourceId, FontSettings> fonts = new Dictionary<StyleSetResourceId, FontSettings>();
 
-		public StyleSet()
-		{
-		}
-
-		public StyleSet(StyleSet parent)
-		{
-			this.parent = parent;
-		}
-
-		/// <summary>Adds or overrides a pen; the values given replace those of the pen it overrides.</summary>
+		/// <summary>Adds or replaces a pen.</summary>
 		public void OverridePen(StyleSetResourceId penId, PenSettings settings)
 		{
-			if (penId == null) throw new ArgumentNullException("penId");
-			if (settings == null) throw new ArgumentNullException("settings");
-			pens[penId] = settings.MergeOnto(GetPen(penId));
+			pens[penId] = settings;
 		}
 
-		/// <summary>Adds or overrides a brush.</summary>
+		/// <summary>Adds or replaces a brush.</summary>
 		public void OverrideBrush(StyleSetResourceId brushId, BrushSettings settings)
 		{
-			if (brushId == null) throw new ArgumentNullException("brushId");
-			if (settings == null) throw new ArgumentNullException("settings");
-			brushes[brushId] = settings.MergeOnto(GetBrush(brushId));
+			brushes[brushId] = settings;
 		}
 
-		/// <summary>Adds a font that takes the base font's values, changed by the given settings.</summary>
+		/// <summary>Adds a font; nothing is drawn, so the base font is not read.</summary>
 		public void AddFont(StyleSetResourceId fontId, StyleSetResourceId baseFontId, FontSettings settings)
 		{
-			if (fontId == null) throw new ArgumentNullException("fontId");
-			if (settings == null) throw new ArgumentNullException("settings");
-			fonts[fontId] = settings.MergeOnto(baseFontId == null ? null : GetFont(baseFontId));
-		}
-
-		public PenSettings GetPen(StyleSetResourceId penId)
-		{
-			PenSettings value;
-			if (pens.TryGetValue(penId, out value)) return value;
-			return parent == null ? null : parent.GetPen(penId);
-		}
-
-		public BrushSettings GetBrush(StyleSetResourceId brushId)
-		{
-			BrushSettings value;
-			if (brushes.TryGetValue(brushId, out value)) return value;
-			return parent == null ? null : parent.GetBrush(brushId);
-		}
-
-		public FontSettings GetFont(StyleSetResourceId fontId)
-		{
-			FontSettings value;
-			if (fonts.TryGetValue(fontId, out value)) return value;
-			return parent == null ? null : parent.GetFont(fontId);
+			fonts[fontId] = settings;
 		}
 	}
 

@@ -42,7 +42,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public int Line { get; set; }
 		public int Column { get; set; }
 		public ModelElement ModelElement { get; internal set; }
-		public bool IsResolved { get { return this.ModelElement != null; } }
 
 		internal void AddReference(ElementLink link, DomainRoleInfo role)
 		{

@@ -44,12 +44,6 @@ namespace Microsoft.VisualStudio.Modeling
 			}
 		}
 
-		public void AddSerializer(Guid domainClassId, Type serializerType)
-		{
-			this.types[domainClassId] = serializerType;
-			this.instances.Remove(domainClassId);
-		}
-
 		/// <summary>The serializer of the class id, or null when none is registered.</summary>
 		public DomainClassXmlSerializer GetSerializer(Guid domainClassId)
 		{
