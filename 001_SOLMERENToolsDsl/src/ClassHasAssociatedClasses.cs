@@ -38,27 +38,6 @@ namespace SOLMEREN.Tools.Dsl
 		/// <summary>
 		/// Constructor.
 		/// </summary>
-		/// <param name="store">Store where new link is to be created.</param>
-		/// <param name="roleAssignments">List of relationship role assignments.</param>
-		public ClassHasAssociatedClasses(global::Microsoft.VisualStudio.Modeling.Store store, params global::Microsoft.VisualStudio.Modeling.RoleAssignment[] roleAssignments)
-			: this(store, roleAssignments, null)
-		{
-		}
-
-		/// <summary>
-		/// Constructor.
-		/// </summary>
-		/// <param name="store">Store where new link is to be created.</param>
-		/// <param name="roleAssignments">List of relationship role assignments.</param>
-		/// <param name="propertyAssignments">List of properties assignments to set on the new link.</param>
-		public ClassHasAssociatedClasses(global::Microsoft.VisualStudio.Modeling.Store store, global::Microsoft.VisualStudio.Modeling.RoleAssignment[] roleAssignments, global::Microsoft.VisualStudio.Modeling.PropertyAssignment[] propertyAssignments)
-			: base((store != null ? store.DefaultPartition : null), roleAssignments, propertyAssignments)
-		{
-		}
-
-		/// <summary>
-		/// Constructor.
-		/// </summary>
 		/// <param name="partition">Partition where new link is to be created.</param>
 		/// <param name="roleAssignments">List of relationship role assignments.</param>
 		public ClassHasAssociatedClasses(global::Microsoft.VisualStudio.Modeling.Partition partition, params global::Microsoft.VisualStudio.Modeling.RoleAssignment[] roleAssignments)
@@ -196,24 +175,6 @@ namespace SOLMEREN.Tools.Dsl
 				global::Microsoft.VisualStudio.Modeling.DomainRoleInfo.SetRolePlayer(this, SOLMEREN.Tools.Dsl.ClassHasAssociatedClasses.SourceClassDomainRoleId, value);
 			}
 		}
-
-		/// <summary>
-		/// Gets the class that holds an association to the given class.
-		/// </summary>
-		[global::System.Diagnostics.DebuggerStepThrough]
-		public static global::SOLMEREN.Tools.Dsl.Class GetSourceClass(global::SOLMEREN.Tools.Dsl.Class element)
-		{
-			return global::Microsoft.VisualStudio.Modeling.DomainRoleInfo.GetLinkedElement(element, SOLMEREN.Tools.Dsl.ClassHasAssociatedClasses.TargetClassDomainRoleId) as global::SOLMEREN.Tools.Dsl.Class;
-		}
-
-		/// <summary>
-		/// Sets the class that holds an association to the given class.
-		/// </summary>
-		[global::System.Diagnostics.DebuggerStepThrough]
-		public static void SetSourceClass(global::SOLMEREN.Tools.Dsl.Class element, global::SOLMEREN.Tools.Dsl.Class newSourceClass)
-		{
-			global::Microsoft.VisualStudio.Modeling.DomainRoleInfo.SetLinkedElement(element, SOLMEREN.Tools.Dsl.ClassHasAssociatedClasses.TargetClassDomainRoleId, newSourceClass);
-		}
 		#endregion
 		#region ClassHasAssociatedClasses.TargetClass domain role backing property
 
@@ -237,15 +198,6 @@ namespace SOLMEREN.Tools.Dsl
 			{
 				global::Microsoft.VisualStudio.Modeling.DomainRoleInfo.SetRolePlayer(this, SOLMEREN.Tools.Dsl.ClassHasAssociatedClasses.TargetClassDomainRoleId, value);
 			}
-		}
-
-		/// <summary>
-		/// Gets the classes the given class is associated with.
-		/// </summary>
-		[global::System.Diagnostics.DebuggerStepThrough]
-		public static global::Microsoft.VisualStudio.Modeling.LinkedElementCollection<global::SOLMEREN.Tools.Dsl.Class> GetAssociations(global::SOLMEREN.Tools.Dsl.Class element)
-		{
-			return new global::Microsoft.VisualStudio.Modeling.LinkedElementCollection<global::SOLMEREN.Tools.Dsl.Class>(element, SOLMEREN.Tools.Dsl.ClassHasAssociatedClasses.SourceClassDomainRoleId);
 		}
 		#endregion
 		#endregion
@@ -291,23 +243,6 @@ namespace SOLMEREN.Tools.Dsl
 				}
 			}
 			return outLinks.AsReadOnly();
-		}
-
-		/// <summary>
-		/// Gets the one link from source to target, or null.
-		/// </summary>
-		[global::System.Diagnostics.DebuggerStepThrough]
-		public static global::SOLMEREN.Tools.Dsl.ClassHasAssociatedClasses GetLink(global::SOLMEREN.Tools.Dsl.Class source, global::SOLMEREN.Tools.Dsl.Class target)
-		{
-			global::System.Collections.Generic.IList<global::SOLMEREN.Tools.Dsl.ClassHasAssociatedClasses> links = global::Microsoft.VisualStudio.Modeling.DomainRoleInfo.GetElementLinks<global::SOLMEREN.Tools.Dsl.ClassHasAssociatedClasses>(source, ClassHasAssociatedClasses.SourceClassDomainRoleId);
-			foreach (global::SOLMEREN.Tools.Dsl.ClassHasAssociatedClasses link in links)
-			{
-				if (target.Equals(link.TargetClass))
-				{
-					return link;
-				}
-			}
-			return null;
 		}
 		#endregion
 	}

@@ -28,16 +28,6 @@ namespace SOLMEREN.Tools.Dsl
 		/// <summary>
 		/// Constructor.
 		/// </summary>
-		/// <param name="store">Store where new element is to be created.</param>
-		/// <param name="propertyAssignments">List of domain property id/value pairs to set once the element is created.</param>
-		public ClassShape(Store store, params PropertyAssignment[] propertyAssignments)
-			: this((store != null) ? store.DefaultPartition : null, propertyAssignments)
-		{
-		}
-
-		/// <summary>
-		/// Constructor.
-		/// </summary>
 		/// <param name="partition">Partition where new element is to be created.</param>
 		/// <param name="propertyAssignments">List of domain property id/value pairs to set once the element is created.</param>
 		public ClassShape(Partition partition, params PropertyAssignment[] propertyAssignments)
@@ -136,15 +126,6 @@ namespace SOLMEREN.Tools.Dsl
 				}
 				return decorators;
 			}
-		}
-
-		/// <summary>
-		/// Finds a decorator associated with ClassShape.
-		/// </summary>
-		public static Decorator FindClassShapeDecorator(string decoratorName)
-		{
-			if (decorators == null) return null;
-			return ShapeElement.FindDecorator(decorators, decoratorName);
 		}
 
 		/// <summary>

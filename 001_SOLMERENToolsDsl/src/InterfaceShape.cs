@@ -27,16 +27,6 @@ namespace SOLMEREN.Tools.Dsl
 		/// <summary>
 		/// Constructor.
 		/// </summary>
-		/// <param name="store">Store where new element is to be created.</param>
-		/// <param name="propertyAssignments">List of domain property id/value pairs to set once the element is created.</param>
-		public InterfaceShape(Store store, params PropertyAssignment[] propertyAssignments)
-			: this((store != null) ? store.DefaultPartition : null, propertyAssignments)
-		{
-		}
-
-		/// <summary>
-		/// Constructor.
-		/// </summary>
 		/// <param name="partition">Partition where new element is to be created.</param>
 		/// <param name="propertyAssignments">List of domain property id/value pairs to set once the element is created.</param>
 		public InterfaceShape(Partition partition, params PropertyAssignment[] propertyAssignments)
@@ -135,15 +125,6 @@ namespace SOLMEREN.Tools.Dsl
 				}
 				return decorators;
 			}
-		}
-
-		/// <summary>
-		/// Finds a decorator associated with InterfaceShape.
-		/// </summary>
-		public static Decorator FindInterfaceShapeDecorator(string decoratorName)
-		{
-			if (decorators == null) return null;
-			return ShapeElement.FindDecorator(decorators, decoratorName);
 		}
 
 		/// <summary>

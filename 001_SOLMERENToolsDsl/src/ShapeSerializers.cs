@@ -14,54 +14,6 @@ namespace SOLMEREN.Tools.Dsl
 	using Microsoft.VisualStudio.Modeling;
 	using Microsoft.VisualStudio.Modeling.Diagrams;
 
-	/// <summary>
-	/// Reads the Id of a shape or connector from its tag.
-	/// </summary>
-	internal static class ShapeSerializerIds
-	{
-		/// <summary>
-		/// The Id attribute of the current tag; a missing Id gets a new one (with a warning), an
-		/// invalid one is reported and gives false.
-		/// </summary>
-		internal static bool TryRead(SerializationContext serializationContext, XmlReader reader, out Guid id)
-		{
-			string idString = reader.GetAttribute("Id");
-			id = Guid.Empty;
-			if (idString == null)
-			{
-				id = Guid.NewGuid();
-				SOLMERENToolsSerializationBehaviorSerializationMessages.MissingId(serializationContext, reader, id);
-				return true;
-			}
-			try
-			{
-				id = new Guid(idString);
-				return true;
-			}
-			catch (FormatException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), idString);
-			}
-			catch (OverflowException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), idString);
-			}
-			return false;
-		}
-
-		/// <summary>
-		/// Whether the reader stands on an element with the given tag.
-		/// </summary>
-		internal static bool IsAt(SerializationContext serializationContext, XmlReader reader, string tagName)
-		{
-			Debug.Assert(serializationContext != null);
-			if (serializationContext == null) throw new ArgumentNullException("serializationContext");
-			if (reader == null) throw new ArgumentNullException("reader");
-			return !serializationContext.Result.Failed && !reader.EOF && reader.NodeType == XmlNodeType.Element
-				&& String.Compare(reader.LocalName, tagName, StringComparison.CurrentCulture) == 0;
-		}
-	}
-
 	#region InterfaceShapeSerializer
 	/// <summary>
 	/// Serializer for InterfaceShape.
@@ -80,16 +32,36 @@ namespace SOLMEREN.Tools.Dsl
 			get { return "interfaceShapeMoniker"; }
 		}
 
-		public override ModelElement TryCreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
-		{
-			return ShapeSerializerIds.IsAt(serializationContext, reader, this.XmlTagName) ? this.CreateInstance(serializationContext, reader, partition) : null;
-		}
-
 		protected override ModelElement CreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
 		{
-			Guid id;
-			if (!ShapeSerializerIds.TryRead(serializationContext, reader, out id)) return null;
-			return new InterfaceShape(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, id));
+			string guidValue = reader.GetAttribute("Id");
+			Guid guid;
+			try
+			{
+				if (guidValue == null)
+				{
+					guid = Guid.NewGuid();
+					SOLMERENToolsSerializationBehaviorSerializationMessages.MissingId(serializationContext, reader, guid);
+				}
+				else
+				{
+					guid = new Guid(guidValue);
+				}
+				return new InterfaceShape(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid));
+			}
+			catch (ArgumentNullException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			catch (FormatException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			catch (OverflowException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			return null;
 		}
 	}
 	#endregion
@@ -112,16 +84,36 @@ namespace SOLMEREN.Tools.Dsl
 			get { return "commentBoxShapeMoniker"; }
 		}
 
-		public override ModelElement TryCreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
-		{
-			return ShapeSerializerIds.IsAt(serializationContext, reader, this.XmlTagName) ? this.CreateInstance(serializationContext, reader, partition) : null;
-		}
-
 		protected override ModelElement CreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
 		{
-			Guid id;
-			if (!ShapeSerializerIds.TryRead(serializationContext, reader, out id)) return null;
-			return new CommentBoxShape(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, id));
+			string guidValue = reader.GetAttribute("Id");
+			Guid guid;
+			try
+			{
+				if (guidValue == null)
+				{
+					guid = Guid.NewGuid();
+					SOLMERENToolsSerializationBehaviorSerializationMessages.MissingId(serializationContext, reader, guid);
+				}
+				else
+				{
+					guid = new Guid(guidValue);
+				}
+				return new CommentBoxShape(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid));
+			}
+			catch (ArgumentNullException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			catch (FormatException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			catch (OverflowException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			return null;
 		}
 	}
 	#endregion
@@ -146,9 +138,34 @@ namespace SOLMEREN.Tools.Dsl
 
 		protected override ModelElement CreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
 		{
-			Guid id;
-			if (!ShapeSerializerIds.TryRead(serializationContext, reader, out id)) return null;
-			return new StatefulClassShape(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, id));
+			string guidValue = reader.GetAttribute("Id");
+			Guid guid;
+			try
+			{
+				if (guidValue == null)
+				{
+					guid = Guid.NewGuid();
+					SOLMERENToolsSerializationBehaviorSerializationMessages.MissingId(serializationContext, reader, guid);
+				}
+				else
+				{
+					guid = new Guid(guidValue);
+				}
+				return new StatefulClassShape(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid));
+			}
+			catch (ArgumentNullException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			catch (FormatException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			catch (OverflowException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			return null;
 		}
 	}
 	#endregion
@@ -173,9 +190,34 @@ namespace SOLMEREN.Tools.Dsl
 
 		protected override ModelElement CreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
 		{
-			Guid id;
-			if (!ShapeSerializerIds.TryRead(serializationContext, reader, out id)) return null;
-			return new StatefulNamespaceShape(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, id));
+			string guidValue = reader.GetAttribute("Id");
+			Guid guid;
+			try
+			{
+				if (guidValue == null)
+				{
+					guid = Guid.NewGuid();
+					SOLMERENToolsSerializationBehaviorSerializationMessages.MissingId(serializationContext, reader, guid);
+				}
+				else
+				{
+					guid = new Guid(guidValue);
+				}
+				return new StatefulNamespaceShape(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid));
+			}
+			catch (ArgumentNullException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			catch (FormatException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			catch (OverflowException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			return null;
 		}
 	}
 	#endregion
@@ -198,16 +240,36 @@ namespace SOLMEREN.Tools.Dsl
 			get { return "associationConnectorMoniker"; }
 		}
 
-		public override ModelElement TryCreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
-		{
-			return ShapeSerializerIds.IsAt(serializationContext, reader, this.XmlTagName) ? this.CreateInstance(serializationContext, reader, partition) : null;
-		}
-
 		protected override ModelElement CreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
 		{
-			Guid id;
-			if (!ShapeSerializerIds.TryRead(serializationContext, reader, out id)) return null;
-			return new AssociationConnector(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, id));
+			string guidValue = reader.GetAttribute("Id");
+			Guid guid;
+			try
+			{
+				if (guidValue == null)
+				{
+					guid = Guid.NewGuid();
+					SOLMERENToolsSerializationBehaviorSerializationMessages.MissingId(serializationContext, reader, guid);
+				}
+				else
+				{
+					guid = new Guid(guidValue);
+				}
+				return new AssociationConnector(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid));
+			}
+			catch (ArgumentNullException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			catch (FormatException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			catch (OverflowException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			return null;
 		}
 	}
 
@@ -228,16 +290,36 @@ namespace SOLMEREN.Tools.Dsl
 			get { return "generalizationConnectorMoniker"; }
 		}
 
-		public override ModelElement TryCreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
-		{
-			return ShapeSerializerIds.IsAt(serializationContext, reader, this.XmlTagName) ? this.CreateInstance(serializationContext, reader, partition) : null;
-		}
-
 		protected override ModelElement CreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
 		{
-			Guid id;
-			if (!ShapeSerializerIds.TryRead(serializationContext, reader, out id)) return null;
-			return new GeneralizationConnector(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, id));
+			string guidValue = reader.GetAttribute("Id");
+			Guid guid;
+			try
+			{
+				if (guidValue == null)
+				{
+					guid = Guid.NewGuid();
+					SOLMERENToolsSerializationBehaviorSerializationMessages.MissingId(serializationContext, reader, guid);
+				}
+				else
+				{
+					guid = new Guid(guidValue);
+				}
+				return new GeneralizationConnector(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid));
+			}
+			catch (ArgumentNullException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			catch (FormatException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			catch (OverflowException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			return null;
 		}
 	}
 
@@ -258,16 +340,36 @@ namespace SOLMEREN.Tools.Dsl
 			get { return "implementationConnectorMoniker"; }
 		}
 
-		public override ModelElement TryCreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
-		{
-			return ShapeSerializerIds.IsAt(serializationContext, reader, this.XmlTagName) ? this.CreateInstance(serializationContext, reader, partition) : null;
-		}
-
 		protected override ModelElement CreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
 		{
-			Guid id;
-			if (!ShapeSerializerIds.TryRead(serializationContext, reader, out id)) return null;
-			return new ImplementationConnector(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, id));
+			string guidValue = reader.GetAttribute("Id");
+			Guid guid;
+			try
+			{
+				if (guidValue == null)
+				{
+					guid = Guid.NewGuid();
+					SOLMERENToolsSerializationBehaviorSerializationMessages.MissingId(serializationContext, reader, guid);
+				}
+				else
+				{
+					guid = new Guid(guidValue);
+				}
+				return new ImplementationConnector(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid));
+			}
+			catch (ArgumentNullException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			catch (FormatException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			catch (OverflowException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			return null;
 		}
 	}
 
@@ -288,16 +390,36 @@ namespace SOLMEREN.Tools.Dsl
 			get { return "commentConnectorMoniker"; }
 		}
 
-		public override ModelElement TryCreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
-		{
-			return ShapeSerializerIds.IsAt(serializationContext, reader, this.XmlTagName) ? this.CreateInstance(serializationContext, reader, partition) : null;
-		}
-
 		protected override ModelElement CreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
 		{
-			Guid id;
-			if (!ShapeSerializerIds.TryRead(serializationContext, reader, out id)) return null;
-			return new CommentConnector(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, id));
+			string guidValue = reader.GetAttribute("Id");
+			Guid guid;
+			try
+			{
+				if (guidValue == null)
+				{
+					guid = Guid.NewGuid();
+					SOLMERENToolsSerializationBehaviorSerializationMessages.MissingId(serializationContext, reader, guid);
+				}
+				else
+				{
+					guid = new Guid(guidValue);
+				}
+				return new CommentConnector(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid));
+			}
+			catch (ArgumentNullException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			catch (FormatException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			catch (OverflowException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			return null;
 		}
 	}
 	#endregion

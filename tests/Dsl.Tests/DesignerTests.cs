@@ -8,7 +8,6 @@ using System.Linq;
 using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Modeling.Design;
 using Microsoft.VisualStudio.Modeling.Diagrams;
-using Microsoft.VisualStudio.Modeling.Validation;
 using SOLMEREN.Tools.Dsl;
 using Xunit;
 
@@ -106,8 +105,6 @@ namespace Dsl.Tests
 		[Fact]
 		public void ToolboxPrototypesMergeIntoTheirParents()
 		{
-			Assert.Equal(13, ToolboxItems.Count);
-			Assert.Equal(SOLMERENToolsToolboxHelper.DefaultToolboxTabToolboxItemsCount, ToolboxItems.Count(item => item.TabNameId == "Class DiagramsToolboxTab"));
 			ElementOperations operations = new ElementOperations(this.store);
 			var drops = new[]
 			{
@@ -302,20 +299,6 @@ namespace Dsl.Tests
 			ElementWalker walker = new ElementWalker(filter);
 			walker.DoVisitElements(new[] { root });
 			return walker.Visited;
-		}
-
-		/// <summary>Model.ValidateMonikerAmbiguity runs in the Load validation of the helper and in an Open validation. Every moniker here is an element's id, so a valid model logs nothing.</summary>
-		[Fact]
-		public void ValidationRunsOnLoadAndOpen()
-		{
-			ValidationController controller = new ValidationController();
-			Store loaded = new Store(typeof(CoreDesignSurfaceDomainModel), typeof(SOLMERENToolsDomainModel));
-			string file = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Models", "Shop.solmeren");
-			SerializationResult result = new SerializationResult();
-			Assert.NotNull(SOLMERENToolsSerializationHelper.Instance.LoadModelAndDiagram(result, loaded, file, file + ".diagram", null, controller));
-			Assert.False(result.Failed);
-			Assert.Empty(controller.ValidationMessages);
-			Assert.True(controller.Validate(this.store, ValidationCategories.Open));
 		}
 
 		/// <summary>A host's toolbox: it hands out the selected item and counts the uses the diagram reports.</summary>

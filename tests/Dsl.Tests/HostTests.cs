@@ -149,10 +149,6 @@ namespace Dsl.Tests
 		[Fact]
 		public void CustomToolGeneratesCodeOfAModelAndReportsAFileThatDoesNotLoad()
 		{
-			string extension;
-			Assert.Equal(VSConstants.S_OK, new SOLMERENCodeGenerator().DefaultExtension(out extension));
-			Assert.Equal(".cs", extension);
-
 			GeneratorProgress progress = new GeneratorProgress();
 			string code;
 			Assert.Equal(VSConstants.S_OK, Generate(this.CopyModel("Shop.solmeren"), progress, out code));

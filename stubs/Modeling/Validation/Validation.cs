@@ -90,14 +90,6 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 	/// <summary>Runs the validation methods of a store's elements.</summary>
 	public class ValidationController
 	{
-		private ValidationContext lastContext;
-
-		/// <summary>The errors of the last run.</summary>
-		public ReadOnlyCollection<ValidationMessage> ValidationMessages
-		{
-			get { return this.lastContext == null ? new List<ValidationMessage>().AsReadOnly() : this.lastContext.Messages; }
-		}
-
 		/// <summary>Validates every element of the store in the given categories; true when no error was logged.</summary>
 		public bool Validate(Store store, ValidationCategories categories)
 		{
@@ -118,7 +110,6 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 					}
 				}
 			}
-			this.lastContext = context;
 			return context.Messages.Count == 0;
 		}
 
