@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Net;
+using System.Net.NetworkInformation;
 using System.Net.Sockets;
 
 using Core.solmeren.activity.collaboration;
@@ -288,15 +289,21 @@ namespace Core.solmeren.activity.controller
 			publishActivityEvent(this, new ActivityEventArgs(se));
 		}
 
+		/// <summary>
+		/// The first IPv4 address of a network interface that is up, other than loopback; read from
+		/// the interfaces, so that no name lookup leaves the machine. 127.0.0.1 where there is none.
+		/// </summary>
 		private static string LocalIPAddress()
 		{
 			try
 			{
-				foreach (IPAddress address in Dns.GetHostAddresses(Dns.GetHostName()))
-					if (address.AddressFamily == AddressFamily.InterNetwork && !System.Net.IPAddress.IsLoopback(address))
-						return address.ToString();
+				foreach (NetworkInterface nic in NetworkInterface.GetAllNetworkInterfaces())
+					if (nic.OperationalStatus == OperationalStatus.Up && nic.NetworkInterfaceType != NetworkInterfaceType.Loopback)
+						foreach (UnicastIPAddressInformation address in nic.GetIPProperties().UnicastAddresses)
+							if (address.Address.AddressFamily == AddressFamily.InterNetwork && !System.Net.IPAddress.IsLoopback(address.Address))
+								return address.Address.ToString();
 			}
-			catch (SocketException)
+			catch (NetworkInformationException)
 			{
 			}
 			return "127.0.0.1";
