@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Core.solmeren.activity.controller;
@@ -11,6 +12,7 @@ using Core.solmeren.communication;
 using Core.solmeren.state;
 using Core.solmeren.state.application;
 using Core.solmeren.state.manager;
+using Core.solmeren.state.serverEvents;
 using Xunit;
 using Settings = Core.Properties.Settings;
 
@@ -194,6 +196,58 @@ public static class Program
                 sm.updateApp("note2", "fetch", "agenda.txt");
                 app.RefreshStateFromApplication();
                 Assert.Equal("1. budget", app.getServiceState().getComponentState("fetched").Data);
+            }
+            finally
+            {
+                controller.Suspend(id);
+            }
+        }
+
+        [Fact]
+        public void AnotherClientsChangeOfAComponentReachesTheRunningApplication()
+        {
+            StateManager sm = Resume("<service id=\"note4\" type=\"abcwrapper\">", "command", App.Value, "text", "hello");
+            string id = sm.getId();
+            LocalApplication app = sm.Applications.Single();
+            ManualResetEvent changed = new ManualResetEvent(false);
+            controller.ActivityEvent += (sender, e) => { if (e.Type == ServerEvent.ABCP_EVENT_TYPES.STATE_CHANGED) changed.Set(); };
+            try
+            {
+                string aml = ActivityState.wrapInXML("<service id=\"note4\" type=\"abcwrapper\"><component id=\"text\" type=\"\">from bob</component></service>", id);
+                using (TcpClient bob = new TcpClient("127.0.0.1", server.Port))
+                {
+                    byte[] post = Encoding.UTF8.GetBytes(new ABCPRequest(ABCPRequest.REQUEST_TYPE.POST_ACTIVITY, "", id).toString() + "\nContent-Length:" + aml.Length + "\n\n" + aml);
+                    bob.GetStream().Write(post, 0, post.Length);
+                    new ABCPReply(bob.GetStream());
+                }
+                Assert.True(changed.WaitOne(30000), "no state_changed event");
+
+                app.RefreshStateFromApplication();
+                Assert.Equal("from bob", app.getServiceState().getComponentState("text").Data);
+            }
+            finally
+            {
+                controller.Suspend(id);
+            }
+        }
+
+        [Fact]
+        public void StateChangesOfNoOrAnotherServiceLeaveTheApplicationAndAreStillRaised()
+        {
+            StateManager sm = Resume("<service id=\"note5\" type=\"abcwrapper\">", "command", App.Value, "text", "hello");
+            string id = sm.getId();
+            int raised = 0;
+            controller.ActivityEvent += (sender, e) => raised++;
+            string other = ActivityState.wrapInXML("<service id=\"elsewhere\" type=\"abcwrapper\"><component id=\"text\" type=\"\">from bob</component></service>", id);
+            try
+            {
+                foreach (string query in new[] { "", "&service=elsewhere", "&service=note5" })
+                    controller.ServerEventManager.getServerEventHandler().OnListenerEvent(this, new ServerEvent("ABCP/1.0 NOTIFY /activity?id=" + id + "&arg=state_changed" + query, other));
+                Assert.Equal(3, raised);
+
+                LocalApplication app = sm.Applications.Single();
+                app.RefreshStateFromApplication();
+                Assert.Equal("hello", app.getServiceState().getComponentState("text").Data);
             }
             finally
             {

@@ -8,7 +8,8 @@
  * an abcp:<id> link: it brings the activity to the server, resumes it there, subscribes this client
  * to its events, starts its applications through a StateManager and raises ActivityEvent; Suspend
  * undoes that and posts the applications' state. Events that the server sends become
- * ActivityEvents; participant events also go to the CollaborationController.
+ * ActivityEvents; participant events also go to the CollaborationController, and the components of
+ * a changed service go into the running application of the resumed activity that has it.
  */
 using System;
 using System.Collections.Generic;
@@ -285,8 +286,26 @@ namespace Core.solmeren.activity.controller
 				case ServerEvent.ABCP_EVENT_TYPES.PARTICIPANT_REMOVED:
 					collaboration_controller.handleServerEvent(se);
 					break;
+				case ServerEvent.ABCP_EVENT_TYPES.STATE_CHANGED:
+					UpdateApplications(se);
+					break;
 			}
 			publishActivityEvent(this, new ActivityEventArgs(se));
+		}
+
+		/// <summary>
+		/// Puts each component of the event's service, as the activity in the event's body holds
+		/// it, into the running application of the resumed activity that has that service.
+		/// </summary>
+		private void UpdateApplications(ServerEvent se)
+		{
+			StateManager sm = server_event_manager.getStateManagerByServiceId(se.service_id);
+			if (sm == null)
+				return;
+			foreach (ServiceState service in new ActivityState(se.body).getServiceStates())
+				if (service.getId() == se.service_id)
+					foreach (ComponentState component in service.getComponentStates())
+						sm.updateApp(se.service_id, component.Id, component.Data);
 		}
 
 		/// <summary>
