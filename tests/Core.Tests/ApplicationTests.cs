@@ -210,7 +210,7 @@ public static class Program
             string id = sm.getId();
             LocalApplication app = sm.Applications.Single();
             ManualResetEvent changed = new ManualResetEvent(false);
-            controller.ActivityEvent += (sender, e) => { if (e.Type == ServerEvent.ABCP_EVENT_TYPES.STATE_CHANGED) changed.Set(); };
+            controller.ActivityEvent += (sender, e) => { if (e.Type == ServerEvent.ABCP_EVENT_TYPES.STATE_CHANGED && e.ServerEvent.body.Contains("from bob")) changed.Set(); };
             try
             {
                 string aml = ActivityState.wrapInXML("<service id=\"note4\" type=\"abcwrapper\"><component id=\"text\" type=\"\">from bob</component></service>", id);
@@ -220,7 +220,7 @@ public static class Program
                     bob.GetStream().Write(post, 0, post.Length);
                     new ABCPReply(bob.GetStream());
                 }
-                Assert.True(changed.WaitOne(30000), "no state_changed event");
+                Assert.True(changed.WaitOne(30000), "no state_changed event with bob's change");
 
                 app.RefreshStateFromApplication();
                 Assert.Equal("from bob", app.getServiceState().getComponentState("text").Data);
@@ -232,22 +232,28 @@ public static class Program
         }
 
         [Fact]
-        public void StateChangesOfNoOrAnotherServiceLeaveTheApplicationAndAreStillRaised()
+        public void StateChangesOfNoOrAnotherServiceOrOfDataHeldAlreadyLeaveTheApplicationAndAreStillRaised()
         {
             StateManager sm = Resume("<service id=\"note5\" type=\"abcwrapper\">", "command", App.Value, "text", "hello");
             string id = sm.getId();
+            sm.IsPublisher = false;
+            ServerProxy.DefaultServer.PostResource(id, "agenda.txt", "text/plain", Encoding.UTF8.GetBytes("1. budget"));
+            sm.updateApp("note5", "fetch", "agenda.txt");
+            ServerProxy.DefaultServer.PostResource(id, "agenda.txt", "text/plain", Encoding.UTF8.GetBytes("2. plan"));
             int raised = 0;
             controller.ActivityEvent += (sender, e) => raised++;
-            string other = ActivityState.wrapInXML("<service id=\"elsewhere\" type=\"abcwrapper\"><component id=\"text\" type=\"\">from bob</component></service>", id);
+            string body = ActivityState.wrapInXML("<service id=\"elsewhere\" type=\"abcwrapper\"><component id=\"text\" type=\"\">from bob</component></service>" +
+                "<service id=\"note5\" type=\"abcwrapper\"><component id=\"fetch\" type=\"\">agenda.txt</component></service>", id);
             try
             {
                 foreach (string query in new[] { "", "&service=elsewhere", "&service=note5" })
-                    controller.ServerEventManager.getServerEventHandler().OnListenerEvent(this, new ServerEvent("ABCP/1.0 NOTIFY /activity?id=" + id + "&arg=state_changed" + query, other));
+                    controller.ServerEventManager.getServerEventHandler().OnListenerEvent(this, new ServerEvent("ABCP/1.0 NOTIFY /activity?id=" + id + "&arg=state_changed" + query, body));
                 Assert.Equal(3, raised);
 
                 LocalApplication app = sm.Applications.Single();
                 app.RefreshStateFromApplication();
                 Assert.Equal("hello", app.getServiceState().getComponentState("text").Data);
+                Assert.Equal("1. budget", app.getServiceState().getComponentState("fetched").Data);
             }
             finally
             {

@@ -295,17 +295,22 @@ namespace Core.solmeren.activity.controller
 
 		/// <summary>
 		/// Puts each component of the event's service, as the activity in the event's body holds
-		/// it, into the running application of the resumed activity that has that service.
+		/// it, into the running application of the resumed activity that has that service. A
+		/// component that this client holds already with that data, such as its own published
+		/// change coming back, is left alone: applied again, an application's answer to it would be
+		/// published again, and an older reading would undo a newer change.
 		/// </summary>
 		private void UpdateApplications(ServerEvent se)
 		{
 			StateManager sm = server_event_manager.getStateManagerByServiceId(se.service_id);
 			if (sm == null)
 				return;
+			ServiceState held = sm.getCurrentActivityState().getServiceState(se.service_id);
 			foreach (ServiceState service in new ActivityState(se.body).getServiceStates())
 				if (service.getId() == se.service_id)
 					foreach (ComponentState component in service.getComponentStates())
-						sm.updateApp(se.service_id, component.Id, component.Data);
+						if (held.getComponentState(component.Id).Data != component.Data)
+							sm.updateApp(se.service_id, component.Id, component.Data);
 		}
 
 		/// <summary>
