@@ -14,6 +14,46 @@ namespace SOLMEREN.Tools.Dsl
 	using Microsoft.VisualStudio.Modeling;
 	using Microsoft.VisualStudio.Modeling.Diagrams;
 
+	/// <summary>
+	/// Reads the Id of a shape's tag, as ClassShapeSerializerBase.CreateInstance does, and creates
+	/// the shape with it: a missing Id gets a new one and a message, a malformed one a message and
+	/// no shape.
+	/// </summary>
+	internal static class ShapeIdReader
+	{
+		internal static ModelElement CreateWithId(SerializationContext serializationContext, XmlReader reader, Func<Guid, ModelElement> create)
+		{
+			string guidValue = reader.GetAttribute("Id");
+			Guid guid;
+			try
+			{
+				if (guidValue == null)
+				{
+					guid = Guid.NewGuid();
+					SOLMERENToolsSerializationBehaviorSerializationMessages.MissingId(serializationContext, reader, guid);
+				}
+				else
+				{
+					guid = new Guid(guidValue);
+				}
+				return create(guid);
+			}
+			catch (ArgumentNullException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			catch (FormatException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			catch (OverflowException)
+			{
+				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
+			}
+			return null;
+		}
+	}
+
 	#region InterfaceShapeSerializer
 	/// <summary>
 	/// Serializer for InterfaceShape.
@@ -34,34 +74,7 @@ namespace SOLMEREN.Tools.Dsl
 
 		protected override ModelElement CreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
 		{
-			string guidValue = reader.GetAttribute("Id");
-			Guid guid;
-			try
-			{
-				if (guidValue == null)
-				{
-					guid = Guid.NewGuid();
-					SOLMERENToolsSerializationBehaviorSerializationMessages.MissingId(serializationContext, reader, guid);
-				}
-				else
-				{
-					guid = new Guid(guidValue);
-				}
-				return new InterfaceShape(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid));
-			}
-			catch (ArgumentNullException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			catch (FormatException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			catch (OverflowException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			return null;
+			return ShapeIdReader.CreateWithId(serializationContext, reader, guid => new InterfaceShape(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid)));
 		}
 	}
 	#endregion
@@ -86,34 +99,7 @@ namespace SOLMEREN.Tools.Dsl
 
 		protected override ModelElement CreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
 		{
-			string guidValue = reader.GetAttribute("Id");
-			Guid guid;
-			try
-			{
-				if (guidValue == null)
-				{
-					guid = Guid.NewGuid();
-					SOLMERENToolsSerializationBehaviorSerializationMessages.MissingId(serializationContext, reader, guid);
-				}
-				else
-				{
-					guid = new Guid(guidValue);
-				}
-				return new CommentBoxShape(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid));
-			}
-			catch (ArgumentNullException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			catch (FormatException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			catch (OverflowException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			return null;
+			return ShapeIdReader.CreateWithId(serializationContext, reader, guid => new CommentBoxShape(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid)));
 		}
 	}
 	#endregion
@@ -138,34 +124,7 @@ namespace SOLMEREN.Tools.Dsl
 
 		protected override ModelElement CreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
 		{
-			string guidValue = reader.GetAttribute("Id");
-			Guid guid;
-			try
-			{
-				if (guidValue == null)
-				{
-					guid = Guid.NewGuid();
-					SOLMERENToolsSerializationBehaviorSerializationMessages.MissingId(serializationContext, reader, guid);
-				}
-				else
-				{
-					guid = new Guid(guidValue);
-				}
-				return new StatefulClassShape(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid));
-			}
-			catch (ArgumentNullException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			catch (FormatException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			catch (OverflowException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			return null;
+			return ShapeIdReader.CreateWithId(serializationContext, reader, guid => new StatefulClassShape(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid)));
 		}
 	}
 	#endregion
@@ -190,34 +149,7 @@ namespace SOLMEREN.Tools.Dsl
 
 		protected override ModelElement CreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
 		{
-			string guidValue = reader.GetAttribute("Id");
-			Guid guid;
-			try
-			{
-				if (guidValue == null)
-				{
-					guid = Guid.NewGuid();
-					SOLMERENToolsSerializationBehaviorSerializationMessages.MissingId(serializationContext, reader, guid);
-				}
-				else
-				{
-					guid = new Guid(guidValue);
-				}
-				return new StatefulNamespaceShape(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid));
-			}
-			catch (ArgumentNullException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			catch (FormatException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			catch (OverflowException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			return null;
+			return ShapeIdReader.CreateWithId(serializationContext, reader, guid => new StatefulNamespaceShape(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid)));
 		}
 	}
 	#endregion
@@ -242,34 +174,7 @@ namespace SOLMEREN.Tools.Dsl
 
 		protected override ModelElement CreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
 		{
-			string guidValue = reader.GetAttribute("Id");
-			Guid guid;
-			try
-			{
-				if (guidValue == null)
-				{
-					guid = Guid.NewGuid();
-					SOLMERENToolsSerializationBehaviorSerializationMessages.MissingId(serializationContext, reader, guid);
-				}
-				else
-				{
-					guid = new Guid(guidValue);
-				}
-				return new AssociationConnector(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid));
-			}
-			catch (ArgumentNullException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			catch (FormatException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			catch (OverflowException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			return null;
+			return ShapeIdReader.CreateWithId(serializationContext, reader, guid => new AssociationConnector(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid)));
 		}
 	}
 
@@ -292,34 +197,7 @@ namespace SOLMEREN.Tools.Dsl
 
 		protected override ModelElement CreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
 		{
-			string guidValue = reader.GetAttribute("Id");
-			Guid guid;
-			try
-			{
-				if (guidValue == null)
-				{
-					guid = Guid.NewGuid();
-					SOLMERENToolsSerializationBehaviorSerializationMessages.MissingId(serializationContext, reader, guid);
-				}
-				else
-				{
-					guid = new Guid(guidValue);
-				}
-				return new GeneralizationConnector(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid));
-			}
-			catch (ArgumentNullException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			catch (FormatException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			catch (OverflowException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			return null;
+			return ShapeIdReader.CreateWithId(serializationContext, reader, guid => new GeneralizationConnector(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid)));
 		}
 	}
 
@@ -342,34 +220,7 @@ namespace SOLMEREN.Tools.Dsl
 
 		protected override ModelElement CreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
 		{
-			string guidValue = reader.GetAttribute("Id");
-			Guid guid;
-			try
-			{
-				if (guidValue == null)
-				{
-					guid = Guid.NewGuid();
-					SOLMERENToolsSerializationBehaviorSerializationMessages.MissingId(serializationContext, reader, guid);
-				}
-				else
-				{
-					guid = new Guid(guidValue);
-				}
-				return new ImplementationConnector(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid));
-			}
-			catch (ArgumentNullException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			catch (FormatException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			catch (OverflowException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			return null;
+			return ShapeIdReader.CreateWithId(serializationContext, reader, guid => new ImplementationConnector(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid)));
 		}
 	}
 
@@ -392,34 +243,7 @@ namespace SOLMEREN.Tools.Dsl
 
 		protected override ModelElement CreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
 		{
-			string guidValue = reader.GetAttribute("Id");
-			Guid guid;
-			try
-			{
-				if (guidValue == null)
-				{
-					guid = Guid.NewGuid();
-					SOLMERENToolsSerializationBehaviorSerializationMessages.MissingId(serializationContext, reader, guid);
-				}
-				else
-				{
-					guid = new Guid(guidValue);
-				}
-				return new CommentConnector(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid));
-			}
-			catch (ArgumentNullException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			catch (FormatException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			catch (OverflowException)
-			{
-				SOLMERENToolsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), guidValue);
-			}
-			return null;
+			return ShapeIdReader.CreateWithId(serializationContext, reader, guid => new CommentConnector(partition, new PropertyAssignment(ElementFactory.IdPropertyAssignment, guid)));
 		}
 	}
 	#endregion
