@@ -242,13 +242,13 @@ public static class Program
             ServerProxy.DefaultServer.PostResource(id, "agenda.txt", "text/plain", Encoding.UTF8.GetBytes("2. plan"));
             int raised = 0;
             controller.ActivityEvent += (sender, e) => raised++;
-            string body = ActivityState.wrapInXML("<service id=\"elsewhere\" type=\"abcwrapper\"><component id=\"text\" type=\"\">from bob</component></service>" +
-                "<service id=\"note5\" type=\"abcwrapper\"><component id=\"fetch\" type=\"\">agenda.txt</component></service>", id);
+            string elsewhere = "<service id=\"elsewhere\" type=\"abcwrapper\"><component id=\"text\" type=\"\">from bob</component></service>";
+            string both = elsewhere + "<service id=\"note5\" type=\"abcwrapper\"><component id=\"fetch\" type=\"\">agenda.txt</component></service>";
             try
             {
-                foreach (string query in new[] { "", "&service=elsewhere", "&service=note5" })
-                    controller.ServerEventManager.getServerEventHandler().OnListenerEvent(this, new ServerEvent("ABCP/1.0 NOTIFY /activity?id=" + id + "&arg=state_changed" + query, body));
-                Assert.Equal(3, raised);
+                foreach (string[] e in new[] { new[] { "", both }, new[] { "&service=elsewhere", both }, new[] { "&service=note5", elsewhere }, new[] { "&service=note5", both } })
+                    controller.ServerEventManager.getServerEventHandler().OnListenerEvent(this, new ServerEvent("ABCP/1.0 NOTIFY /activity?id=" + id + "&arg=state_changed" + e[0], ActivityState.wrapInXML(e[1], id)));
+                Assert.Equal(4, raised);
 
                 LocalApplication app = sm.Applications.Single();
                 app.RefreshStateFromApplication();

@@ -306,11 +306,12 @@ namespace Core.solmeren.activity.controller
 			if (sm == null)
 				return;
 			ServiceState held = sm.getCurrentActivityState().getServiceState(se.service_id);
-			foreach (ServiceState service in new ActivityState(se.body).getServiceStates())
-				if (service.getId() == se.service_id)
-					foreach (ComponentState component in service.getComponentStates())
-						if (held.getComponentState(component.Id).Data != component.Data)
-							sm.updateApp(se.service_id, component.Id, component.Data);
+			ServiceState changed = new ActivityState(se.body).getServiceState(se.service_id);
+			if (changed == null)
+				return;
+			foreach (ComponentState component in changed.getComponentStates())
+				if (held.getComponentState(component.Id).Data != component.Data)
+					sm.updateApp(se.service_id, component.Id, component.Data);
 		}
 
 		/// <summary>
