@@ -47,7 +47,7 @@ namespace SOLMEREN.Tools.Dsl
 		/// <returns>VisitorFilterResult.Yes if the relationship should be traversed, VisitorFilterResult.DoNotCare if it should not.</returns>
 		public virtual VisitorFilterResult ShouldVisitRelationship(ElementWalker walker, ModelElement sourceElement, DomainRoleInfo sourceRoleInfo, DomainRelationshipInfo domainRelationshipInfo, ElementLink targetRelationship)
 		{
-			return DomainRoles.ContainsKey(sourceRoleInfo.Id) ? VisitorFilterResult.Yes : VisitorFilterResult.DoNotCare;
+			return DomainRoles.ContainsKey(sourceRoleInfo.OppositeDomainRole.Id) ? VisitorFilterResult.Yes : VisitorFilterResult.DoNotCare;
 		}
 
 		/// <summary>

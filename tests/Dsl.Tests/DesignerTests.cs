@@ -279,9 +279,10 @@ namespace Dsl.Tests
 			Assert.Subset(new HashSet<ModelElement>(delete), new HashSet<ModelElement> { this.item, attribute, operation, association, itemShape, ShapeOf<AssociationConnector>(association) });
 			Assert.DoesNotContain(this.customer, delete);
 			Assert.DoesNotContain(this.ns, delete);
-			IList<ModelElement> copy = this.Closure(ClosureType.CopyClosure, this.item);
+			IList<ModelElement> copy = this.Closure(ClosureType.CopyClosure, this.ns);
 			Assert.Contains(NamespaceHasClasses.GetLinkToNamespace(this.item), copy);
-			Assert.DoesNotContain(this.ns, copy);
+			Assert.Contains(this.item, copy);
+			Assert.DoesNotContain(this.ns, this.Closure(ClosureType.CopyClosure, this.item));
 			Assert.DoesNotContain(itemShape, copy);
 			// The store propagates the delete the same way: an element takes what it embeds along, not its parent.
 			Assert.DoesNotContain(this.ns, this.Closure(ClosureType.DeleteClosure, this.priced));
