@@ -139,10 +139,10 @@ namespace Core.solmeren
                     this.ac.Logon(this.user, System.Environment.MachineName);
                     this.ac.ResumeFromPath(pathToActivity);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
                     solmeren.activity.controller.ActivityController.publishGenericEvent("Something unexpected happened while resuming your activity.");
-                    log.Error("Commandline argument must be path to an .aml file describing an activity.");
+                    log.Error("Could not log on or resume the activity from the command line argument.", ex);
                 }
             }
 
@@ -272,10 +272,10 @@ namespace Core.solmeren
                         sm_length = 0;
                     }
                 }
-                else if (m.WParam.ToInt32() >= 7331 && sm_buffer != null && sm_counter >= sm_length - 1)
+                else if (m.WParam.ToInt32() >= 7331 && sm_in_progess && sm_buffer != null && sm_counter >= sm_length - 1)
                 {
-                    // Reached on a stop marker once a start has created a buffer and the counter
-                    // is at least sm_length - 1.
+                    // Reached on a stop marker while a receive is in progress, once a start has
+                    // created a buffer and the counter is at least sm_length - 1.
                     sm_in_progess = false;
 
                     // Sets the buffer to exactly the announced length so the string built from it

@@ -33,7 +33,7 @@ namespace Core.Tests
                 Deliver(7331, 7331);
             }
 
-            private void Deliver(int wParam, int lParam)
+            public void Deliver(int wParam, int lParam)
             {
                 Message m = Message.Create(IntPtr.Zero, 273, new IntPtr(wParam), new IntPtr(lParam));
                 WndProc(ref m);
@@ -91,10 +91,14 @@ namespace Core.Tests
             using (CommandFrontend frontend = new CommandFrontend())
             {
                 ManualResetEvent resumed = new ManualResetEvent(false);
+                int resumes = 0;
                 frontend.ActivityController.ActivityEvent += delegate(object sender, ActivityEventArgs aea)
                 {
                     if (aea.Type == ServerEvent.ABCP_EVENT_TYPES.ACTIVITY_RESUMED && aea.ServerEvent == null)
+                    {
+                        Interlocked.Increment(ref resumes);
                         resumed.Set();
+                    }
                 };
 
                 frontend.Receive("resume+" + aml);
@@ -102,6 +106,9 @@ namespace Core.Tests
                 Assert.True(resumed.WaitOne(5000));
                 Assert.Single(frontend.ActivityController.getCurrentStateManagers());
                 Assert.Equal("Meeting", frontend.ActivityController.getCurrentStateManagers()[0].getCurrentActivityState().getName());
+                // A later command message with a high wParam, such as a control's notification, runs nothing again.
+                frontend.Deliver(8000, 0);
+                Assert.Equal(1, resumes);
                 Close(frontend.ActivityController);
             }
         }
