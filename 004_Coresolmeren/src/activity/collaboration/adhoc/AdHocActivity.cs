@@ -136,10 +136,11 @@ namespace Core.solmeren.activity.collaboration.adhoc {
                     master.setActivityType(type);
                     break;
                 case "name":
+                    var oldName = master.getName();
                     master.setName(name);
                     // Raised after the master's name has been set, so listeners get the event once
                     // the local state already carries the new name.
-                    ActivityController.getInstance().publishActivityEvent(this, new ActivityEventArgs(ActivityEventArgs.MetaComponent.Name, master.getName(), name));
+                    ActivityController.getInstance().publishActivityEvent(this, new ActivityEventArgs(ActivityEventArgs.MetaComponent.Name, oldName, name));
                     break;
                 case "creator":
                     // Creator is assigned to the master's field directly, not through a setter
