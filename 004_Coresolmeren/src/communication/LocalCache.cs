@@ -164,16 +164,16 @@ namespace Core.solmeren.communication
                                 {
                                     sr = new StreamReader(fis[i].FullName);
                                     AML = sr.ReadToEnd();
+                                    sr.Close();
                                     ActivityState state = new ActivityState(AML);
                                     if (!state.getActivityId().StartsWith("local"))
                                     {
-                                        pl += "<activity_proxy id=\"" + state.getActivityId() + "\" name=\"" + state.getName() +
+                                        pl += "<activity_proxy id=\"" + state.getActivityId() + "\" name=\"" + System.Security.SecurityElement.Escape(state.getName()) +
                                             "\" status=\"" + state.getStatus() + "\" type=\"" + state.getActivityType() +
                                             "\" creator=\"" + state.getCreator() + "\">";
                                         pl += "<description>" + state.getDescription() + "</description>";
                                         pl += "</activity_proxy>";
                                     }
-                                    sr.Close();
                                 }
                                 catch (Exception)
                                 {                                    
@@ -192,13 +192,15 @@ namespace Core.solmeren.communication
                     try
                     {
                         string resourceid = request.resource_id;
-                        sr = new StreamReader(CacheFile(requestid + "." + resourceid + ".resource.bin"));
-                        Stream input = sr.BaseStream;
-                        BinaryReader rd = new BinaryReader(input);
-                        int length = rd.ReadInt32();
-                        Byte[] data = rd.ReadBytes(length);
-                        rd.Close();
-                        sr.Close();
+                        Byte[] data;
+                        using (sr = new StreamReader(CacheFile(requestid + "." + resourceid + ".resource.bin")))
+                        {
+                            Stream input = sr.BaseStream;
+                            BinaryReader rd = new BinaryReader(input);
+                            int length = rd.ReadInt32();
+                            data = rd.ReadBytes(length);
+                            rd.Close();
+                        }
                         reply = new ABCPReply();
                         reply.statuscode = 200;
                         reply.data = data;
@@ -271,6 +273,7 @@ namespace Core.solmeren.communication
             {                
                 ServerProxy server = (ServerProxy)other_part;
                 DirectoryInfo d = new DirectoryInfo(UserPath);
+                bool allPosted = true;
                 foreach (FileInfo fi in d.GetFiles())
                     if (fi.FullName.EndsWith("activity.aml"))
                     {
@@ -285,9 +288,11 @@ namespace Core.solmeren.communication
                         catch (Exception)
                         {
                             log.Error(String.Format("Cache could not read {0}.", fi.Name));
+                            allPosted = false;
                         }
                     }
-                Clear();                
+                if (allPosted)
+                    Clear();                
                 server.GetAllActivities(ActivityController.getInstance().ActiveUser);
             }
             else
