@@ -16,7 +16,7 @@ namespace Core.solmeren.communication.context
 
   public class JCAFProxy : ISimpleContextAwarenessProvider
   {
-    static XmlSchema SCAPProtocol = XmlSchema.Read(new FileStream(@"solmeren/context/SCAPProtocol.xsd",FileMode.Open), 
+    static XmlSchema SCAPProtocol = XmlSchema.Read(new MemoryStream(File.ReadAllBytes(@"solmeren/context/SCAPProtocol.xsd")), 
       new ValidationEventHandler(SCAPXsdValidationHandler));
 
     #region private_members
