@@ -93,6 +93,7 @@ namespace Core.solmeren.state
             catch (Exception e)
             {
                 log.Error("Parsing failed: " + e);
+                throw new AMLException("Parsing failed: " + e.Message);
             }
 
             try { this.id = doc.DocumentElement.Attributes["id"].Value; }
@@ -215,6 +216,7 @@ namespace Core.solmeren.state
             catch (Exception e)
             {
                 log.Error("Parsing of proxylist failed: " + e);
+                throw new AMLException("Parsing of proxylist failed: " + e.Message);
             }
 
             ArrayList fuckyou = new ArrayList();
