@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Security;
 
 namespace Core.solmeren.state
 {
@@ -53,7 +54,7 @@ namespace Core.solmeren.state
                 String element = "<" + this._name + " ";
                 foreach (String name in _attributes.Keys)
                 {
-                    element += name + "=\"" + _attributes[name] + "\" ";
+                    element += name + "=\"" + SecurityElement.Escape(_attributes[name]) + "\" ";
                 }
                 return element + ">" + _content + "</" + _name + ">";
             }
