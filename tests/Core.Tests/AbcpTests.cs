@@ -175,6 +175,7 @@ namespace Core.Tests
             Proxy.UpdateUser(me);
             Assert.Contains(((DefaultContext)me.Context).GetList("logins"), l => l.Get("host") == "host-b");
             Assert.Contains(((DefaultContext)me.Context).GetList("logouts"), l => l.Get("host") == "host-b");
+            Assert.Contains(((DefaultContext)Proxy.GetUser("anne").Context).GetList("logins"), l => l.Get("host") == "host-b");
 
             Proxy.UnRegister("host-b");
             Assert.Throws<ABCPException>(() => Ask(server.Port, new ABCPRequest(ABCPRequest.REQUEST_TYPE.UNREGISTER, "", "host-b")));

@@ -146,6 +146,7 @@ namespace Core.solmeren.state
         public User(String xml)
             : this(String.Empty, String.Empty, String.Empty)
         {
+            this._context = new DK.Pervasive.SOLMEREN.Common.DefaultContext();
             this.AttachUserInfo(xml);
         }
 
@@ -193,7 +194,7 @@ namespace Core.solmeren.state
             ContextItem<String> login = new ContextItem<string>();
             login.Set("host",node.SelectNodes("relation/login/@host")[0].Value);
             login.Set("time",node.SelectNodes("relation/login/@time")[0].Value);
-            login.Set("host_info",node.SelectNodes("host")[0].ToString());
+            login.Set("host_info",node.SelectNodes("host")[0].OuterXml);
             ctx.GetList("logins").Add(login);
             logins_count++;
           }
@@ -202,7 +203,7 @@ namespace Core.solmeren.state
             ContextItem<String> logout = new ContextItem<string>();
             logout.Set("host",node.SelectNodes("relation/logout/@host")[0].Value);
             logout.Set("time",node.SelectNodes("relation/logout/@time")[0].Value);
-            logout.Set("host_info",node.SelectNodes("host")[0].ToString());
+            logout.Set("host_info",node.SelectNodes("host")[0].OuterXml);
             ctx.GetList("logouts").Add(logout);
             logouts_count++;
           }
@@ -293,7 +294,7 @@ namespace Core.solmeren.state
             get
             {
                 String result = string.Format("<person id=\"{0}\"><name>{1}</name>"+
-                  "<context></context></person>", Id, Name);
+                  "<context></context></person>", System.Security.SecurityElement.Escape(Id), System.Security.SecurityElement.Escape(Name));
               return result;
             }
         }
