@@ -34,9 +34,12 @@ namespace Core.solmeren.state.application.remoting
 		public Byte[] FriendlyImageBytes
 		{
 			get {
-				System.IO.MemoryStream ms = new System.IO.MemoryStream ();
-				new System.Drawing.Bitmap (abca.FriendlyImage).Save (ms, System.Drawing.Imaging.ImageFormat.Bmp);
-				return ms.GetBuffer (); 
+				using (System.IO.MemoryStream ms = new System.IO.MemoryStream ())
+				using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap (abca.FriendlyImage))
+				{
+					bmp.Save (ms, System.Drawing.Imaging.ImageFormat.Bmp);
+					return ms.ToArray (); 
+				}
 			} 
 		}
 
