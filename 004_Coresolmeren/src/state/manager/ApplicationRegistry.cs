@@ -148,12 +148,14 @@ public class ApplicationRegistry : IRemoteApplicationRegistry {
     }
 
     public void freeWindow(int hwnd) {
+        lock (_hwnd_to_listener) {
         foreach (String classname in _classname_to_hwnds.Keys) {
             foreach (WindowsItem wi in _classname_to_hwnds[classname]) {
                 if (((IntPtr)wi.Handle).ToInt32() == hwnd) {
                     wi.State = WindowsItem.SOLMERENState.Free;
                 }
             }
+        }
         }
     }
     
@@ -176,6 +178,7 @@ public class ApplicationRegistry : IRemoteApplicationRegistry {
                                 break;
                             }
                             catch (Exception e) {
+                                log.Error(String.Format("Notifying {0} of free window {1} failed", listener, wi.Handle), e);
                                 wi.State = WindowsItem.SOLMERENState.Free;
                                 break;
                             }
@@ -195,7 +198,9 @@ public class ApplicationRegistry : IRemoteApplicationRegistry {
 
     public void ListenForEvents(LocalApplication a, IApplicationListener listener) {
         log.Debug(String.Format("{0} listening for events on {1}", listener, a.getWindowHandle()));
-        this.addHwndListener(a, listener);
+        lock (_hwnd_to_listener) {
+            this.addHwndListener(a, listener);
+        }
     }
 
     public void Pin(int hwnd) {
@@ -204,7 +209,15 @@ public class ApplicationRegistry : IRemoteApplicationRegistry {
 
     private void _parasite_ChangeRequestEvent(int hWnd) {
         // Start a new Thread to handle these events
-        this._pinHandler.BeginInvoke(hWnd, null, null);
+        this._pinHandler.BeginInvoke(hWnd, new AsyncCallback(pinHandlerDone), null);
+    }
+
+    private void pinHandlerDone(IAsyncResult ar) {
+        try {
+            this._pinHandler.EndInvoke(ar);
+        } catch (Exception e) {
+            log.Error("Pin handler failed", e);
+        }
     }
 
     private void delegated_pinhandler(int hWnd) {
@@ -217,6 +230,7 @@ public class ApplicationRegistry : IRemoteApplicationRegistry {
         }
 
         String classname = WindowsItem.ResolveClassname(new IntPtr(hWnd));
+        lock (_hwnd_to_listener) {
         if (this._classname_to_hwnds.ContainsKey(classname)) {
             foreach (WindowsItem wi in this._classname_to_hwnds[classname]) {
                 if (((IntPtr)wi.Handle).ToInt32() == hWnd) {
@@ -225,10 +239,13 @@ public class ApplicationRegistry : IRemoteApplicationRegistry {
                 }
             }
         }
+        }
         
         IntPtr intPtr = new IntPtr(hWnd);
+        lock (_hwnd_to_listener) {
         if (_hwnd_to_listener.ContainsKey(intPtr)) {
             this.notifyListeners(_hwnd_to_listener[intPtr], eventType, intPtr);
+        }
         }
         if (DefaultListener != null && AllowDefaultEvents) {
             this.notifyListener(DefaultListener, eventType, intPtr);
@@ -277,6 +294,21 @@ public class ApplicationRegistry : IRemoteApplicationRegistry {
                         if (smallestL != null) {
                             log.Warn(String.Format("Dispatching window {0} with class {1} to {2}. Has waited for {3} ticks for class {4}.",
                                 (IntPtr)wi.Handle, wi.ClassName, smallestL.ToString(), smallest, smallestClassname));
+                            Queue<KeyValuePair<long, IWindowListener>> remaining = new Queue<KeyValuePair<long, IWindowListener>>();
+                            bool removed = false;
+                            foreach (KeyValuePair<long, IWindowListener> p in _classname_to_listeners[smallestClassname]) {
+                                if (!removed && p.Value == smallestL && (now - p.Key) == smallest) {
+                                    removed = true;
+                                    continue;
+                                }
+                                remaining.Enqueue(p);
+                            }
+                            if (remaining.Count == 0) {
+                                _classname_to_listeners.Remove(smallestClassname);
+                            } else {
+                                _classname_to_listeners[smallestClassname] = remaining;
+                            }
+                            wi.State = WindowsItem.SOLMERENState.Taken;
                             notifyWindowListener(smallestL, ApplicationEvent.TYPE.STARTED, wi.Handle);
                         }
                     }
@@ -337,6 +369,7 @@ public class ApplicationRegistry : IRemoteApplicationRegistry {
             this._listener = new System.Net.HttpListener();
             this._listener.Prefixes.Add("http://*:8182/ActivityBar/");
             System.Threading.Thread listenThread = new System.Threading.Thread(new System.Threading.ThreadStart(this.BeginListening));
+            listenThread.IsBackground = true;
             listenThread.Start();
         }
     }
@@ -345,11 +378,13 @@ public class ApplicationRegistry : IRemoteApplicationRegistry {
         this._listener.Start();
         while (this._listener.IsListening) {
             System.Net.HttpListenerContext context = this._listener.GetContext();
+            try {
             System.Net.HttpListenerRequest request = context.Request;
             string verb = request.HttpMethod;
             switch (verb) {
                 case "POST":
                     string url = null;
+                    this.raid = null;
                     System.IO.Stream inputStream = request.InputStream;
                     System.Text.Encoding encoding = request.ContentEncoding;
                     System.IO.StreamReader reader = new System.IO.StreamReader(inputStream, encoding);
@@ -379,7 +414,7 @@ public class ApplicationRegistry : IRemoteApplicationRegistry {
                             returned = returned + converted;
                         }
                         tempValue = returned;
-                        string[] pairs = tempValue.Split('=');
+                        string[] pairs = tempValue.Split(new char[] { '=' }, 2);
                         if (pairs.Length < 2) {
                             continue;
                         }
@@ -448,6 +483,14 @@ public class ApplicationRegistry : IRemoteApplicationRegistry {
                     error_response.Close();
                     break;
 
+            }
+            } catch (Exception e) {
+                log.Error("Failed to handle HTTP request", e);
+                try {
+                    context.Response.StatusCode = 500;
+                    context.Response.Close();
+                } catch (Exception) {
+                }
             }
         }
     }
