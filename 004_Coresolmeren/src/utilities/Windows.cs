@@ -44,7 +44,7 @@ namespace Core.solmeren.utilities {
 
     public static void showInATaskbar(int hwnd, bool visible) {
       if (visible) {
-        User32.SetWindowLong(new System.IntPtr(hwnd), User32.GWL_EXSTYLE, User32.GetWindowLong(new IntPtr(hwnd), User32.GWL_EXSTYLE) ^ User32.WS_EX_TOOLWINDOW);
+        User32.SetWindowLong(new System.IntPtr(hwnd), User32.GWL_EXSTYLE, User32.GetWindowLong(new IntPtr(hwnd), User32.GWL_EXSTYLE) & ~User32.WS_EX_TOOLWINDOW);
         User32.showWindow(new System.IntPtr(hwnd), (int)WinEvents.SW.SHOW);
         User32.SetForegroundWindow(new System.IntPtr(hwnd));
         return;
@@ -83,11 +83,11 @@ namespace Core.solmeren.utilities {
     }
 
     public static void setMaximized(int hwnd, bool val) {
-      User32.showWindow(new IntPtr(hwnd), (int)WinEvents.SW.MAXIMIZE);
+      User32.showWindow(new IntPtr(hwnd), (int)(val ? WinEvents.SW.MAXIMIZE : WinEvents.SW.RESTORE));
     }
 
     public static void setMinimized(int hwnd, bool val) {
-      User32.showWindow(new IntPtr(hwnd), (int)WinEvents.SW.SHOWMINIMIZED);
+      User32.showWindow(new IntPtr(hwnd), (int)(val ? WinEvents.SW.SHOWMINIMIZED : WinEvents.SW.RESTORE));
     }
 
     public static String getClassName(int hwnd) {
@@ -131,12 +131,13 @@ namespace Core.solmeren.utilities {
           User32.GetWindowRect(previewWindowHandle, out rect);
           IntPtr compatibleBitmap = GDI32.CreateCompatibleBitmap(windowDeviceContext, rect.right - rect.left, rect.bottom - rect.top);
           if (compatibleBitmap != IntPtr.Zero) {
-            GDI32.SelectObject(compatibleDeviceContext, compatibleBitmap);
+            IntPtr oldBitmap = GDI32.SelectObject(compatibleDeviceContext, compatibleBitmap);
             User32.PrintWindow(previewWindowHandle, compatibleDeviceContext, 0);
             GDI32.BitBlt(targetDeviceContext, 0, 0, rect.right - rect.left, rect.bottom - rect.top, compatibleDeviceContext, 0, 0, GDI32.SRCCOPY);
+            GDI32.SelectObject(compatibleDeviceContext, oldBitmap);
             GDI32.DeleteObject(compatibleBitmap);
           }
-          GDI32.DeleteObject(compatibleDeviceContext);
+          GDI32.DeleteDC(compatibleDeviceContext);
         }
         User32.ReleaseDC(previewWindowHandle, windowDeviceContext);
       }
@@ -152,12 +153,13 @@ namespace Core.solmeren.utilities {
           User32.GetWindowRect(previewWindowHandle, out rect);
           IntPtr compatibleBitmap = GDI32.CreateCompatibleBitmap(windowDeviceContext, rect.right - rect.left, rect.bottom - rect.top);
           if (compatibleBitmap != IntPtr.Zero) {
-            GDI32.SelectObject(compatibleDeviceContext, compatibleBitmap);
+            IntPtr oldBitmap = GDI32.SelectObject(compatibleDeviceContext, compatibleBitmap);
             User32.PrintWindow(previewWindowHandle, compatibleDeviceContext, 0);
             GDI32.BitBlt(targetDeviceContext, 0, 0, rect.right - rect.left, rect.bottom - rect.top, compatibleDeviceContext, 0, 0, GDI32.SRCCOPY);
+            GDI32.SelectObject(compatibleDeviceContext, oldBitmap);
             GDI32.DeleteObject(compatibleBitmap);
           }
-          GDI32.DeleteObject(compatibleDeviceContext);
+          GDI32.DeleteDC(compatibleDeviceContext);
         }
         User32.ReleaseDC(previewWindowHandle, windowDeviceContext);
       }

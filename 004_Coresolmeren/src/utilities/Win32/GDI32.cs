@@ -22,5 +22,8 @@ namespace Core.solmeren.utilities.Win32 {
 
         [DllImport("gdi32.dll")]
         public static extern bool DeleteObject(IntPtr hObject);
+
+        [DllImport("gdi32.dll")]
+        public static extern bool DeleteDC(IntPtr hDC);
     }
 }
