@@ -35,6 +35,8 @@ namespace Core.solmeren.utilities
 			string zipFileName = splittetPath[splittetPath.Length-1] + ".zip";
 			FileOutputStream fos = new FileOutputStream(zipFileName);
 			ZipOutputStream lzipper = new ZipOutputStream(fos);
+			try
+			{
 
 			ArrayList fileList = new ArrayList();
 			int index = path.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
@@ -47,6 +49,8 @@ namespace Core.solmeren.utilities
 			foreach (string file in fileList)
 			{
 				FileInputStream fis = new FileInputStream(file);
+				try
+				{
 				ZipEntry zipEntry = new ZipEntry(file.Substring(index+1, file.Length-(index+1)).Replace('\\', '/'));
 				
 				lzipper.putNextEntry(zipEntry);
@@ -57,11 +61,25 @@ namespace Core.solmeren.utilities
 					lzipper.write(barray, 0, byteLength);
 				}
 				lzipper.closeEntry();
+				}
+				finally
+				{
 				fis.close();
+				}
 			}
+			}
+			finally
+			{
 			
+			try
+			{
 			lzipper.close();
+			}
+			finally
+			{
 			fos.close();
+			}
+			}
 		}
 
 		/// <summary>
@@ -77,6 +95,8 @@ namespace Core.solmeren.utilities
 			  int bytesLength;
 			  FileInputStream fileInputStream = new FileInputStream(zipFileName);
 			  ZipInputStream zipInputStream = new ZipInputStream((InputStream) fileInputStream);
+			  try
+			  {
 			  ZipEntry zipEntry;
 			  while((zipEntry = zipInputStream.getNextEntry())!=null)
 			  {
@@ -92,14 +112,30 @@ namespace Core.solmeren.utilities
 				     if(zipEntry.isDirectory())
 					    continue;
 				     FileOutputStream fileOutputStream = new FileOutputStream(this.resolveEntryPath(destinationDir, zipEntry.getName()));
+				     try
+				     {
 				     while((bytesLength=zipInputStream.read(barray))>=0)
 				     {
 					    fileOutputStream.write(barray, 0, bytesLength); 
 				    }
+				    }
+				    finally
+				    {
 				    fileOutputStream.close();
+				    }
 			 }
+			 }
+			 finally
+			 {
+			 try
+			 {
 			 zipInputStream.close();
+			 }
+			 finally
+			 {
 			 fileInputStream.close();
+			 }
+			 }
 		}
 
 		/// <summary>
