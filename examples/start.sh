@@ -10,5 +10,5 @@ mono "$root/stubs/ActivityServer/bin/Debug/net48/ActivityServer.exe" 15345 &
 server=$!
 trap 'kill $server 2>/dev/null' EXIT
 sleep 1
-cd "$root/004_Coresolmeren/Start/bin/Debug/net48"
+cd "$root/Core/Start/bin/Debug/net48"
 mono SOLMEREN.exe "$aml"

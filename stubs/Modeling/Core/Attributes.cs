@@ -1,4 +1,4 @@
-// Stand-in for Visual Studio's Modeling SDK, written from the designer's callers (001_SOLMERENToolsDsl):
+// Stand-in for Visual Studio's Modeling SDK, written from the designer's callers (SOLMEREN.Tools.Dsl):
 // the attributes that generated domain classes, relationships, roles and rules carry. The store reads them by reflection.
 using System;
 

@@ -1,4 +1,4 @@
-// Stand-in for Visual Studio's Modeling SDK, written from the designer's callers (001_SOLMERENToolsDsl):
+// Stand-in for Visual Studio's Modeling SDK, written from the designer's callers (SOLMEREN.Tools.Dsl):
 // the domain model of the diagram classes, which it finds by reflection, and its copy and delete closures.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for Visual Studio's Modeling SDK, written from the designer's callers (001_SOLMERENToolsDsl):
+// Stand-in for Visual Studio's Modeling SDK, written from the designer's callers (SOLMEREN.Tools.Dsl):
 // the base of generated domain models, which lists its types and creates its elements and links.
 using System;
 using System.Collections.Generic;

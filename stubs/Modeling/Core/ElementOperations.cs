@@ -1,4 +1,4 @@
-// Stand-in for Visual Studio's Modeling SDK, written from the designer's callers (001_SOLMERENToolsDsl):
+// Stand-in for Visual Studio's Modeling SDK, written from the designer's callers (SOLMEREN.Tools.Dsl):
 // the drop and paste of an element group prototype (a toolbox item's, or a copied group's) onto a target element.
 // The target decides through its CanMerge and MergeRelate overrides; the group's elements are made anew in the target's partition.
 using System;

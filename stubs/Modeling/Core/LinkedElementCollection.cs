@@ -1,4 +1,4 @@
-// Stand-in for Visual Studio's Modeling SDK, written from the designer's callers (001_SOLMERENToolsDsl):
+// Stand-in for Visual Studio's Modeling SDK, written from the designer's callers (SOLMEREN.Tools.Dsl):
 // a live view of the elements linked to one element through one role; editing it adds or deletes links.
 using System;
 using System.Collections;

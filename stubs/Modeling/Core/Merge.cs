@@ -1,4 +1,4 @@
-// Stand-in for Visual Studio's Modeling SDK, written from the designer's callers (001_SOLMERENToolsDsl):
+// Stand-in for Visual Studio's Modeling SDK, written from the designer's callers (SOLMEREN.Tools.Dsl):
 // element groups and their prototypes (toolbox items, merge), and the walker with visitor filters used by closures.
 using System;
 using System.Collections.Generic;

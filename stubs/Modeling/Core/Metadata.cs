@@ -1,4 +1,4 @@
-// Stand-in for Visual Studio's Modeling SDK, written from the designer's callers (001_SOLMERENToolsDsl):
+// Stand-in for Visual Studio's Modeling SDK, written from the designer's callers (SOLMEREN.Tools.Dsl):
 // domain metadata (classes, relationships, roles, properties) read by reflection from the types that each DomainModel lists.
 using System;
 using System.Collections.Generic;

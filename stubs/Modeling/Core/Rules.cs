@@ -1,4 +1,4 @@
-// Stand-in for Visual Studio's Modeling SDK, written from the designer's callers (001_SOLMERENToolsDsl):
+// Stand-in for Visual Studio's Modeling SDK, written from the designer's callers (SOLMEREN.Tools.Dsl):
 // transactions with rollback, rules bound by RuleOn and fired at the top-level commit, and the store's events.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the Shell part of Visual Studio's Modeling SDK, written from its callers (005_SOLMERENToolsDslPackage):
+// Stand-in for the Shell part of Visual Studio's Modeling SDK, written from its callers (SOLMEREN.Tools.DslPackage):
 // the document data that Visual Studio's running document table loads, saves, registers and renames through
 // IVsPersistDocData, and the modeling document that keeps a store with the model read from the file.
 // It draws no window: the error list is a plain list of items and file-change calls go to IVsFileChangeEx when the host has it.

@@ -1,4 +1,4 @@
-// Stand-in for the Shell part of Visual Studio's Modeling SDK, written from its callers (005_SOLMERENToolsDslPackage):
+// Stand-in for the Shell part of Visual Studio's Modeling SDK, written from its callers (SOLMEREN.Tools.DslPackage):
 // an error list entry for a load or save message, and the schema resolver that finds a file format's .xsd.
 using System;
 using System.Collections.Generic;

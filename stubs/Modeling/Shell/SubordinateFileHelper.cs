@@ -1,4 +1,4 @@
-// Stand-in for the Shell part of Visual Studio's Modeling SDK, written from its callers (005_SOLMERENToolsDslPackage):
+// Stand-in for the Shell part of Visual Studio's Modeling SDK, written from its callers (SOLMEREN.Tools.DslPackage):
 // a model file's subordinate file (its .diagram) as a child item of the model's project item, held open by an edit
 // lock in the running document table while the model is open. Only a document inside a project (a hierarchy) has these.
 using System;
