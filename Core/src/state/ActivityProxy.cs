@@ -219,17 +219,17 @@ namespace Core.solmeren.state
                 throw new AMLException("Parsing of proxylist failed: " + e.Message);
             }
 
-            ArrayList fuckyou = new ArrayList();
+            ArrayList proxy_list = new ArrayList();
             XmlNodeList proxy_nodes = doc.GetElementsByTagName("activity_proxy");
             for (int j = 0; j < proxy_nodes.Count; j++)
             {
                 ActivityProxy item = new ActivityProxy(proxy_nodes[j].OuterXml);
-                fuckyou.Add(item);
+                proxy_list.Add(item);
             }
-            ActivityProxy[] myproxies = new ActivityProxy[fuckyou.Count];
-            fuckyou.CopyTo(myproxies);
+            ActivityProxy[] proxies = new ActivityProxy[proxy_list.Count];
+            proxy_list.CopyTo(proxies);
 
-            return myproxies;
+            return proxies;
         }
 
         public String getSignature()

@@ -237,7 +237,7 @@ namespace Core.solmeren.state
 			}
 
 			XmlNodeList users = user_doc.GetElementsByTagName("person");
-			User[] psers = new User[users.Count];
+			User[] persons = new User[users.Count];
 
 			int i=0;
 			foreach(XmlNode user in users)
@@ -262,13 +262,13 @@ namespace Core.solmeren.state
 				User u = new User(id, name);
                 u.Location = loc;
                 u.CurrentActivity = activity_id;
-				lock(psers.SyncRoot)
+				lock(persons.SyncRoot)
 				{
-					psers[i++] = u;
+					persons[i++] = u;
 				}
 			}
 
-			return psers;
+			return persons;
 		}
 
 		public override string ToString()
