@@ -187,18 +187,18 @@ namespace Core.solmeren
             // in its own message, with wParam counting up from 1338 and the character code in
             // lParam. A stop message then carries 7331 in both. Example: "resume+x" sends (1337,
             // 8), then wParams 1338 to 1345 carrying r, e, s, u, m, e, +, x, then (7331, 7331).
-            solmeren.utilities.Win32.User32.SendMessage(hwnd, 273, new IntPtr(wParam), new IntPtr(message.Length));
+            solmeren.utilities.Win32.User32.SendMessage(hwnd, solmeren.utilities.Win32.WM.COMMAND, new IntPtr(wParam), new IntPtr(message.Length));
 
             foreach (char item in message.ToCharArray())
             {
                 wParam++;
                 // send one char operation to textbox
-                solmeren.utilities.Win32.User32.SendMessage(hwnd, 273, new IntPtr(wParam), new IntPtr((int)item));
+                solmeren.utilities.Win32.User32.SendMessage(hwnd, solmeren.utilities.Win32.WM.COMMAND, new IntPtr(wParam), new IntPtr((int)item));
             }
 
             //send a stop pill
             wParam = 7331;
-            solmeren.utilities.Win32.User32.SendMessage(hwnd, 273, new IntPtr(wParam), new IntPtr(wParam));
+            solmeren.utilities.Win32.User32.SendMessage(hwnd, solmeren.utilities.Win32.WM.COMMAND, new IntPtr(wParam), new IntPtr(wParam));
         }
 
 
@@ -248,7 +248,7 @@ namespace Core.solmeren
 
             // Only command messages take part in the protocol, and every message, these included,
             // still reaches base.WndProc at the end.
-            if (m.Msg == 273)
+            if (m.Msg == solmeren.utilities.Win32.WM.COMMAND)
             {    //273 is command message. We are not interested in anything else!
                 if (m.WParam.ToInt32() == 1337)
                 {

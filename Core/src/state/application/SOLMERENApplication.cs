@@ -440,7 +440,7 @@ namespace Core.solmeren.state.application {
 		protected override void WndProc( ref Message m ) {
 			try {
 				// 273 WM_COMMAND
-				if( m.Msg == 273 ) {
+				if( m.Msg == Core.solmeren.utilities.Win32.WM.COMMAND ) {
 					// start of a message
 					if( m.WParam.ToInt32() == 8888 ) {
 						sm_buffer = new char[m.LParam.ToInt32()];
