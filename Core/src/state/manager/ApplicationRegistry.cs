@@ -151,7 +151,7 @@ public class ApplicationRegistry : IRemoteApplicationRegistry {
         lock (_hwnd_to_listener) {
         foreach (String classname in _classname_to_hwnds.Keys) {
             foreach (WindowsItem wi in _classname_to_hwnds[classname]) {
-                if (((IntPtr)wi.Handle).ToInt32() == hwnd) {
+                if (wi.Handle.ToInt32() == hwnd) {
                     wi.State = WindowsItem.SOLMERENState.Free;
                 }
             }
@@ -233,7 +233,7 @@ public class ApplicationRegistry : IRemoteApplicationRegistry {
         lock (_hwnd_to_listener) {
         if (this._classname_to_hwnds.ContainsKey(classname)) {
             foreach (WindowsItem wi in this._classname_to_hwnds[classname]) {
-                if (((IntPtr)wi.Handle).ToInt32() == hWnd) {
+                if (wi.Handle.ToInt32() == hWnd) {
                     wi.State = (eventType == ApplicationEvent.TYPE.PINNED)
                         ? WindowsItem.SOLMERENState.Taken : WindowsItem.SOLMERENState.Free;
                 }
@@ -259,7 +259,7 @@ public class ApplicationRegistry : IRemoteApplicationRegistry {
             switch (et) {
                 case ApplicationMonitor.WindowEventType.FOUND:
                     WindowsItem wi = new WindowsItem(window);
-                    log.Debug(String.Format("FOUND {0}({1})", wi.ClassName, (IntPtr)wi.Handle));
+                    log.Debug(String.Format("FOUND {0}({1})", wi.ClassName, wi.Handle));
 
                     if (_hwnd_to_listener.ContainsKey(wi.Handle)) {
                         notifyListeners(_hwnd_to_listener[wi.Handle], ApplicationEvent.TYPE.STARTED, wi.Handle);
@@ -293,7 +293,7 @@ public class ApplicationRegistry : IRemoteApplicationRegistry {
                         }
                         if (smallestL != null) {
                             log.Warn(String.Format("Dispatching window {0} with class {1} to {2}. Has waited for {3} ticks for class {4}.",
-                                (IntPtr)wi.Handle, wi.ClassName, smallestL.ToString(), smallest, smallestClassname));
+                                wi.Handle, wi.ClassName, smallestL.ToString(), smallest, smallestClassname));
                             Queue<KeyValuePair<long, IWindowListener>> remaining = new Queue<KeyValuePair<long, IWindowListener>>();
                             bool removed = false;
                             foreach (KeyValuePair<long, IWindowListener> p in _classname_to_listeners[smallestClassname]) {
@@ -329,7 +329,7 @@ public class ApplicationRegistry : IRemoteApplicationRegistry {
 
                     foreach (String classname in _classname_to_hwnds.Keys) {
                         foreach (WindowsItem item in _classname_to_hwnds[classname]) {
-                            if ((IntPtr)item.Handle == window) {
+                            if (item.Handle == window) {
                                 if(_classname_to_hwnds[classname].Count == 1) {
                                     _classname_to_hwnds.Remove(classname);
                                 } else {
