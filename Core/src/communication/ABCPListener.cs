@@ -105,21 +105,21 @@ namespace Core.solmeren.communication
 				command_line=command_line.TrimEnd(new Char[] {'\n', '\r',' '}); // Take away trailing \n\r and spaces
 				String msg="";
 
-				string c_type ;
+				string length_line ;
 				try{
-				c_type = clientStreamReader.ReadLine();	// Read the Content-type
-				int c_length = int.Parse(c_type.Split(':')[1]); // Parse the content-lenght field
-				clientStreamReader.ReadLine();	// Read the Content-lenght type
+				length_line = clientStreamReader.ReadLine();	// Read the Content-length line
+				int c_length = int.Parse(length_line.Split(':')[1]); // Parse the content-lenght field
+				clientStreamReader.ReadLine();	// Read the Content-type line
 				clientStreamReader.ReadLine(); // Read the empty line seperating the header and the body
 
-				char[] blab = new char[Math.Min(c_length, 4096)];
+				char[] chunk = new char[Math.Min(c_length, 4096)];
 				StringBuilder body = new StringBuilder();
 				int remaining = c_length;
 				while (remaining > 0) {
-					int read = clientStreamReader.Read(blab, 0, Math.Min(remaining, blab.Length));
+					int read = clientStreamReader.Read(chunk, 0, Math.Min(remaining, chunk.Length));
 					if (read <= 0)
 						break;
-					body.Append(blab, 0, read);
+					body.Append(chunk, 0, read);
 					remaining -= read;
 				}
 
@@ -131,10 +131,10 @@ namespace Core.solmeren.communication
 				} catch (Exception e) { log.Error("Worker caught exception: " +e.Message);}
 				
 				try{
-					long name = Encoding.Default.GetByteCount(msg);
+					long byte_count = Encoding.Default.GetByteCount(msg);
 										
-					SOLMERENPerformanceCounter.RecvServerEventsBytesTotal.IncrementBy(name);
-					SOLMERENPerformanceCounter.RecvServerEventsBytesPerSecond.IncrementBy(name);
+					SOLMERENPerformanceCounter.RecvServerEventsBytesTotal.IncrementBy(byte_count);
+					SOLMERENPerformanceCounter.RecvServerEventsBytesPerSecond.IncrementBy(byte_count);
 					SOLMERENPerformanceCounter.RecvServerEventsTotal.Increment();
 					SOLMERENPerformanceCounter.RecvServerEventsPerSecond.Increment();
 				}catch(Exception) { /*Not able to log number of bytes*/}

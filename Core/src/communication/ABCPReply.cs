@@ -159,8 +159,8 @@ namespace Core.solmeren.communication
 
         private byte[] readBinaryLine(Stream s)
         {
-            int bufferdeBestandSize = 1000000;
-            byte[] bufferdeBestand = new byte[bufferdeBestandSize];
+            int initial_size = 1000000;
+            byte[] buffer = new byte[initial_size];
 
             byte c = 0;
             int count = 0;
@@ -168,16 +168,16 @@ namespace Core.solmeren.communication
             while (c != '\n' && bs.Length > 0)
             {
                 c = (byte)bs.ReadByte();
-                bufferdeBestand[count] = c;
+                buffer[count] = c;
                 count++;
-                if (count == bufferdeBestand.Length)
+                if (count == buffer.Length)
                 {
-                    byte[] tempstring = new byte[count * 2];
-                    bufferdeBestand.CopyTo(tempstring, 0);
-                    bufferdeBestand = tempstring;
+                    byte[] larger_buffer = new byte[count * 2];
+                    buffer.CopyTo(larger_buffer, 0);
+                    buffer = larger_buffer;
                 }
             }
-            return bufferdeBestand;
+            return buffer;
         }
 
         private byte[] readBinarySize(Stream s, int size)

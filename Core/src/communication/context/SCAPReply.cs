@@ -89,7 +89,7 @@ namespace Core.solmeren.communication.context
     private byte[] readBinaryLine(Stream s)
     {
       int MAX_BUFFER_SIZE = 1000000;
-      byte[] s2 = new byte[MAX_BUFFER_SIZE];
+      byte[] buffer = new byte[MAX_BUFFER_SIZE];
       byte c = 0;
 
       int mark = 0;
@@ -97,21 +97,21 @@ namespace Core.solmeren.communication.context
       while (c != '\n' && bs.Length > 0)
       {
         c = (byte)bs.ReadByte();
-        s2[mark] = c;
+        buffer[mark] = c;
         mark++;
-        if (mark == s2.Length)
+        if (mark == buffer.Length)
         {
-          byte[] s3 = new byte[mark * 2];
-          s2.CopyTo(s3, 0);
-          s2 = s3;
+          byte[] larger_buffer = new byte[mark * 2];
+          buffer.CopyTo(larger_buffer, 0);
+          buffer = larger_buffer;
         }
       }
-      return s2;
+      return buffer;
     }
 
     private byte[] readBinarySize(Stream s, int size)
     {
-      MemoryStream s2 = new MemoryStream();
+      MemoryStream body = new MemoryStream();
       int c = 0;
 
       int mark = 0;
@@ -120,9 +120,9 @@ namespace Core.solmeren.communication.context
         c = s.ReadByte();
         if (c == -1)
           break;
-        s2.WriteByte((byte)c);
+        body.WriteByte((byte)c);
       }
-      return s2.ToArray();
+      return body.ToArray();
     }
   }
 }
