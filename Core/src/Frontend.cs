@@ -79,22 +79,22 @@ namespace Core.solmeren
         {
             // check to see if the program is already running: if so, exit
             string progname = System.Diagnostics.Process.GetCurrentProcess().ProcessName;
-            System.Diagnostics.Process[] versions = System.Diagnostics.Process.GetProcessesByName(progname);
+            System.Diagnostics.Process[] running_copies = System.Diagnostics.Process.GetProcessesByName(progname);
             // Example: double-clicking a.aml while a copy runs starts a process with arguments
             // [exe, a.aml]. That process sends "resume+a.aml" to every other copy and exits.
-            if (versions.Length > 1)
+            if (running_copies.Length > 1)
             {
                 if (System.Environment.GetCommandLineArgs().Length > 1)
                 {
-                    foreach (System.Diagnostics.Process husk in versions)
+                    foreach (System.Diagnostics.Process other_copy in running_copies)
                     {
-                        if (husk.Id != System.Diagnostics.Process.GetCurrentProcess().Id)
+                        if (other_copy.Id != System.Diagnostics.Process.GetCurrentProcess().Id)
                         {
                             string path = System.Environment.GetCommandLineArgs()[1];
                             // Falls back to a window titled Frontend, the title
                             // InitializeComponent gives this form, when the process reports no
                             // main window handle.
-                            IntPtr hwnd = (husk.MainWindowHandle == IntPtr.Zero ? solmeren.utilities.Win32.User32.FindWindow(null, "Frontend") : husk.MainWindowHandle);
+                            IntPtr hwnd = (other_copy.MainWindowHandle == IntPtr.Zero ? solmeren.utilities.Win32.User32.FindWindow(null, "Frontend") : other_copy.MainWindowHandle);
 
                             this.SendMessage("resume+" + path, hwnd);
                         }

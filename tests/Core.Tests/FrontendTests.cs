@@ -35,7 +35,7 @@ namespace Core.Tests
 
             public void Deliver(int wParam, int lParam)
             {
-                Message m = Message.Create(IntPtr.Zero, 273, new IntPtr(wParam), new IntPtr(lParam));
+                Message m = Message.Create(IntPtr.Zero, Core.solmeren.utilities.Win32.WM.COMMAND, new IntPtr(wParam), new IntPtr(lParam));
                 WndProc(ref m);
             }
         }

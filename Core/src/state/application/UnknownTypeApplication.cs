@@ -189,7 +189,7 @@ namespace Core.solmeren.state.application
                 case ApplicationEvent.TYPE.STARTED:
                     {
                         Console.WriteLine("+++++++ Unknown received hwnd {0}", window);
-                        this.hWnd = ((IntPtr)window).ToInt32();
+                        this.hWnd = window.ToInt32();
                         break;
                     }
             }

@@ -93,7 +93,7 @@ namespace Core.solmeren.state.serverEvents
 
         public delegate void ServerEventHandlerMethod(object sender, ServerEvent se);
         public static event ServerEventHandlerMethod ServerOriginatedEvent;
-        private ServerEventTimestampTracker sett;
+        private ServerEventTimestampTracker timestamp_tracker;
         private ABCPListener listener;
         private string uid;
         private ServerEventManager se_manager;
@@ -110,10 +110,10 @@ namespace Core.solmeren.state.serverEvents
             switch (e.type) {
                 case ServerEvent.ABCP_EVENT_TYPES.STATE_CHANGED:
                 case ServerEvent.ABCP_EVENT_TYPES.EVENT:
-                    if (sett == null) {
-                        sett = this.se_manager.getServerEventTimestampTracker();
+                    if (timestamp_tracker == null) {
+                        timestamp_tracker = this.se_manager.getServerEventTimestampTracker();
                     }
-                    ServerEvent se = sett.receivedFromServer(e);
+                    ServerEvent se = timestamp_tracker.receivedFromServer(e);
                     e = null;
                     if (se != null) {
                         se.ReceiverUID = uid;
