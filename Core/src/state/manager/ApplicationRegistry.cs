@@ -230,6 +230,7 @@ public class ApplicationRegistry : IRemoteApplicationRegistry {
         }
 
         String classname = WindowsItem.ResolveClassname(new IntPtr(hWnd));
+        IntPtr intPtr = new IntPtr(hWnd);
         lock (_hwnd_to_listener) {
         if (this._classname_to_hwnds.ContainsKey(classname)) {
             foreach (WindowsItem wi in this._classname_to_hwnds[classname]) {
@@ -239,10 +240,7 @@ public class ApplicationRegistry : IRemoteApplicationRegistry {
                 }
             }
         }
-        }
         
-        IntPtr intPtr = new IntPtr(hWnd);
-        lock (_hwnd_to_listener) {
         if (_hwnd_to_listener.ContainsKey(intPtr)) {
             this.notifyListeners(_hwnd_to_listener[intPtr], eventType, intPtr);
         }
