@@ -210,6 +210,16 @@ namespace Core.Tests
             Assert.True(events.TryTake(out received, 5000));
             Assert.Equal(ServerEvent.ABCP_EVENT_TYPES.ACTIVITY_CHANGED, received.Type);
 
+            // Senders that connect at once are each handled on their own connection.
+            TcpClient[] senders = Enumerable.Range(0, 10).Select(i => new TcpClient("127.0.0.1", int.Parse(port))).ToArray();
+            byte[] notify = Encoding.UTF8.GetBytes("ABCP/1.0 NOTIFY /activity?id=" + id + "&arg=activity_changed\nContent-Length:0\nContent-Type:text/xml\n\n\n");
+            foreach (TcpClient c in senders)
+                c.GetStream().Write(notify, 0, notify.Length);
+            for (int i = 0; i < senders.Length; i++)
+                Assert.True(events.TryTake(out received, 5000), "an event was lost");
+            foreach (TcpClient c in senders)
+                c.Close();
+
             Proxy.UnSubscribe("host-a", port, id);
             Proxy.Publish(id, ServerProxy.ACTION.activity_changed);
             Assert.False(events.TryTake(out received, 1000));
@@ -276,6 +286,10 @@ namespace Core.Tests
             string id = state.getActivityId();
             Assert.Equal("Offline", Proxy.GetActivity(id).getName());
 
+            ac.ServerConnection.Kill();
+            Assert.Equal("Offline", Proxy.GetActivity(id).getName());
+            Assert.False(ac.ServerConnection.isConnected());
+
             int port = server.Port;
             server.Stop();
             Assert.Equal("Offline", Proxy.GetActivity(id).getName());
@@ -308,6 +322,9 @@ namespace Core.Tests
             Assert.True(ac.ServerConnection.isConnected());
             string id = Proxy.CreateActivity(anne).getActivityId();
             Assert.Equal(id, Proxy.GetActivity(id).getActivityId());
+
+            // A header value with a colon, a line without one and a repeated header are read past.
+            Assert.Equal("ok", new ABCPReply("ABCP/1.0 200 OK\nDate: 18:45:33\nX\nContent-Type: text/xml\nContent-Type: text/xml\nContent-Length: 2\n\nok").getResponseMessage());
         }
 
         [Fact]

@@ -84,6 +84,10 @@ namespace Core.Tests
             var e = Assert.Throws<Exception>(() => controller.Provider.callMethod(ContextService.PublicMethod.GET_ITEM, "bob", "room"));
             Assert.Contains("404", e.Message);
             Assert.Equal("2.01", controller.Provider.getEntity("anne").getItem("room"));
+
+            // A header value with a colon, a line without one and a repeated header are read past.
+            byte[] reply = System.Text.Encoding.ASCII.GetBytes("SCAP/1.0 200 OK\nDate: 18:45:33\nX\nContent-Type: text/plain\nContent-Type: text/plain\nContent-Length: 2\n\nok");
+            Assert.Equal("ok", new Core.solmeren.communication.context.SCAPReply(new MemoryStream(reply))._response_msg);
         }
 
         [Fact]

@@ -135,7 +135,9 @@ namespace Core.solmeren.communication
         {
             Byte[] data = new Byte[no_bytes];
             BinaryReader reader = new BinaryReader(s);
-            reader.Read(data, 0, no_bytes);
+            int count = 0, read;
+            while (count < no_bytes && (read = reader.Read(data, count, no_bytes - count)) > 0)
+                count += read;
             return data;
         }
         public static Byte[] readBytes(Stream s)
@@ -303,6 +305,7 @@ namespace Core.solmeren.communication
         {
             this.reader = reader;
             this.writer = writer;
+            this.stream = reader.BaseStream as NetworkStream;
             try
             {
                 cache.Synchronize(ServerProxy.DefaultServer);

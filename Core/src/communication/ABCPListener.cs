@@ -76,15 +76,15 @@ namespace Core.solmeren.communication
 		}
 
         public void StartWorker() {
-			Thread workerThread = new Thread(new ThreadStart(startHandling));
-			workerThread.Start();
+			Thread workerThread = new Thread(new ParameterizedThreadStart(startHandling));
+			workerThread.Start(client_buffer); // the worker gets its own connection, before the next accept overwrites the buffer
+			client_buffer = null;
         }
 
-		public  void startHandling(){
+		public  void startHandling(object client){
 			TcpClient tc = null;
-				if (client_buffer != null) {
-					tc = client_buffer;
-					client_buffer = null;
+				if (client != null) {
+					tc = (TcpClient)client;
 				} else {
 					log.Error("ERROR: Worker does not know who to talk to... Aborting");
 					Thread.CurrentThread.Abort();

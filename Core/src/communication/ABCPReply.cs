@@ -58,8 +58,10 @@ namespace Core.solmeren.communication
             for (hdrs = readStringLine(s); hdrs != "";
                 hdrs = readStringLine(s))
             {
-                marker = hdrs.LastIndexOf(":");
-                this.headers.Add(hdrs.Substring(0, marker).Trim(), hdrs.Substring(marker + 1, hdrs.Length - marker - 1).Trim());
+                marker = hdrs.IndexOf(":");
+                if (marker < 0)
+                    continue;
+                this.headers[hdrs.Substring(0, marker).Trim()] = hdrs.Substring(marker + 1, hdrs.Length - marker - 1).Trim();
             }
 
             // Reserved for CONTENT

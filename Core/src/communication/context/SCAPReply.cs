@@ -43,8 +43,9 @@ namespace Core.solmeren.communication.context
       string line = readStringLine(s);  // Read header lines.
       while (line != "")
       {
-        int colon_pos = line.LastIndexOf(":");
-        headers.Add(line.Substring(0, colon_pos).Trim(),line.Substring(colon_pos+1,line.Length-colon_pos-1).Trim());
+        int colon_pos = line.IndexOf(":");
+        if (colon_pos >= 0)
+          headers[line.Substring(0, colon_pos).Trim()] = line.Substring(colon_pos+1,line.Length-colon_pos-1).Trim();
         line = readStringLine(s);
       }
 
