@@ -45,7 +45,8 @@ public class NoteApplication : SOLMERENApplication
     [StatefulComponent(""fetch"")] public string fetch = """";
     [StatefulComponent(""fetched"")] private string fetched = """";
 
-    public NoteApplication() { Controls.Add(text); }
+    // The application hands its own window to initialize, and reports a change before it is registered.
+    public NoteApplication() { Controls.Add(text); initialize(Handle.ToInt32()); publishServerEvent(""opened"", ""yes""); }
 
     public override string getStateComponent(string id)
     {
@@ -73,7 +74,7 @@ public static class Program
     public static int Main(string[] args)
     {
         if (args.Length == 0) { Application.Run(new NoteApplication()); Environment.Exit(0); }
-        string log = args[0], raid = args[1].Substring(args[1].IndexOf('=') + 1), text = ""unset"";
+        string log = args.Length > 1 ? args[0] : null, raid = args[args.Length - 1].Substring(args[args.Length - 1].IndexOf('=') + 1), text = ""unset"";
         TcpListener free = new TcpListener(IPAddress.Loopback, 0); free.Start();
         int port = ((IPEndPoint)free.LocalEndpoint).Port; free.Stop();
         HttpListener http = new HttpListener();
@@ -86,7 +87,7 @@ public static class Program
             string path = c.Request.Url.AbsolutePath.Trim('/'), reply = """";
             if (c.Request.HttpMethod == ""GET"")
                 reply = path == ""StateIdList"" ? ""text|port"" : path == ""text"" ? text : port.ToString();
-            else if (path.StartsWith(""Command/""))
+            else if (path.StartsWith(""Command/"") && log != null)
                 File.AppendAllText(log, path.Substring(8) + ""\n"");
             else if (path == ""text"")
                 text = new StreamReader(c.Request.InputStream).ReadToEnd().Substring(6).TrimEnd('\n');
@@ -196,6 +197,13 @@ public static class Program
                 sm.updateApp("note2", "fetch", "agenda.txt");
                 app.RefreshStateFromApplication();
                 Assert.Equal("1. budget", app.getServiceState().getComponentState("fetched").Data);
+
+                // Reading the running application's name leaves what it holds now, newer than what the client last read.
+                sm.updateApp("note2", "text", "typed");
+                app.getServiceState().getComponentState("text").Data = "older";
+                Assert.Equal("Note", app.FriendlyApplicationName);
+                app.RefreshStateFromApplication();
+                Assert.Equal("typed", app.getServiceState().getComponentState("text").Data);
             }
             finally
             {
@@ -274,6 +282,9 @@ public static class Program
             Assert.Equal("draft", Component(posted, "text"));
             Assert.NotEqual("", Component(posted, "port"));
             Assert.Equal("Resume\nSuspend\n", File.ReadAllText(log));
+
+            // A command that is only the program's path starts it too.
+            controller.Suspend(Resume("<service id=\"remote2\" type=\"remoteapplication\">", "command", App.Value).getId());
         }
 
         [Fact]

@@ -115,7 +115,7 @@ namespace Core.solmeren.state.application
             this.remote_id = r.Next().ToString();
 
             String app = command_to_start.Substring(0, command_to_start.IndexOf(".exe") + 4);
-            string args = command_to_start.Substring((app.IndexOf(".exe") + 5));
+            string args = command_to_start.Substring(Math.Min(app.IndexOf(".exe") + 5, command_to_start.Length));
             args += " activityID=" + this.remote_id;
 
 

@@ -196,6 +196,11 @@ namespace Core.solmeren.state.application {
 		protected void initialize( int external_handle ) {
 			this.discoverStatefulComponents();
 			this.external_handle = external_handle;
+			// the constructor's initialize() has started the registration thread already; it
+			// registers with this handle
+			if( _tRegistering != null ) {
+				return;
+			}
 			// start heartbeat thread, that regularly checks if the remoting registry is
 			// alive
 			_tRegistering = new Thread( new ThreadStart( this.register_thread ) );
@@ -290,7 +295,7 @@ namespace Core.solmeren.state.application {
 				    "<formatter ref=\"binary\" />" +
 				    "</clientProviders>" +
 				    "<serverProviders>" +
-				    "<formatter ref=\"binary\" typeFilterLevel=\"Full\" />" +
+				    "<formatter ref=\"binary\" typeFilterLevel=\"Low\" />" +
 				    "</serverProviders>" +
 
 				    "</channel></channels></application></system.runtime.remoting></configuration>";
@@ -405,7 +410,7 @@ namespace Core.solmeren.state.application {
 		/// <param name="component_value">the state it was changed to</param>
 		protected void publishServerEvent( String component_id, String component_value ) {
 			// get the service id used by this application
-			String service_id = ra.getServiceID();
+			String service_id = ( ra != null ) ? ra.getServiceID() : null;
 			if( areg != null ) {
 				areg.publishServerEvent( service_id, component_id, component_value );
 			}
@@ -449,7 +454,7 @@ namespace Core.solmeren.state.application {
 						sm_counter = 0;
 					} else {
 						// and of a message
-						if( m.WParam.ToInt32() >= 9999 && sm_counter >= sm_buffer.Length - 1 ) {
+						if( sm_in_progess && m.WParam.ToInt32() >= 9999 && sm_counter >= sm_buffer.Length - 1 ) {
 							string s;
 							sm_in_progess = false;
 							s = new string( sm_buffer );

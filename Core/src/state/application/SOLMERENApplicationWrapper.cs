@@ -108,6 +108,7 @@ namespace Core.solmeren.state.application
             catch (Exception e)
             {
                 log.Error(e.Message);
+                return false;
             }
             return true;
         }
@@ -155,7 +156,8 @@ namespace Core.solmeren.state.application
                 Thread.Sleep(100);
             }
             log.Debug("NOT-Waiting for RA");
-            this.RestoreApplicationState();
+            if (!this.ApplicationStarted) // once it runs, what it holds is newer than the stored state
+                this.RestoreApplicationState();
             this.ApplicationStarted = true;            
         }
 

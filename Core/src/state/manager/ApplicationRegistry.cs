@@ -365,7 +365,8 @@ public class ApplicationRegistry : IRemoteApplicationRegistry {
     private void StartHttpListener() {
         if (this._listener == null || !this._listener.IsListening) {
             this._listener = new System.Net.HttpListener();
-            this._listener.Prefixes.Add("http://*:8182/ActivityBar/");
+            this._listener.Prefixes.Add("http://localhost:8182/ActivityBar/");
+            this._listener.Prefixes.Add("http://127.0.0.1:8182/ActivityBar/");
             System.Threading.Thread listenThread = new System.Threading.Thread(new System.Threading.ThreadStart(this.BeginListening));
             listenThread.IsBackground = true;
             listenThread.Start();
