@@ -22,6 +22,7 @@ namespace Core.solmeren.state
                 ServiceState copy = new ServiceState(s.XML);
                
                 services.Add(copy);
+                this.setServiceState(copy);
             }
 
             
